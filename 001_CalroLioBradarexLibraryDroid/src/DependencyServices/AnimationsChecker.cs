@@ -1,0 +1,31 @@
+using Android.App;
+using Android.Content;
+using Android.Provider;
+using CalroLio.Bradarex.Library.Droid.DependencyServices;
+using CalroLio.Bradarex.Library.Interfaces.DependencyServices;
+
+namespace CalroLio.Bradarex.Library.Droid.DependencyServices
+{
+    public class AnimationsChecker : Interfaces.DependencyServices.IAnimationsChecker
+    {
+        public bool AreAnimationsEnabled
+        {
+            get
+            {
+                try
+                {
+                    ContentResolver contentResolver = Application.Context.ContentResolver;
+                    string animatorDurationScaleName = global::Android.Provider.Settings.Global.AnimatorDurationScale;
+                    // Animations count as on unless the global animator duration scale is 0; the
+                    // default is 1 when the setting is missing.
+                    return global::Android.Provider.Settings.Global.GetFloat(contentResolver, animatorDurationScaleName, 1f) > 0f;
+                }
+                catch
+                {
+                    // Any error is taken to mean animations are enabled.
+                    return true; 
+                }
+            }
+        }
+    }
+}

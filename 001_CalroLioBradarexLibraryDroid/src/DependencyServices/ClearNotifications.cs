@@ -1,0 +1,35 @@
+using Android.App;
+using Android.OS;
+using CalroLio.Bradarex.Library.Droid.DependencyServices;
+using CalroLio.Bradarex.Library.Interfaces.DependencyServices;
+using Xamarin.Essentials;
+
+namespace CalroLio.Bradarex.Library.Droid.DependencyServices
+{
+    class ClearNotifications : Interfaces.DependencyServices.IClearNotifications
+	{
+		public void ClearAllNotifications()
+		{
+			NotificationManager.FromContext(Application.Context).CancelAll();
+		}
+
+		public void CheckNotificationPermission()
+		{
+			// The runtime notification permission exists only from Android 13.
+			if (Build.VERSION.SdkInt < BuildVersionCodes.Tiramisu)
+			{
+				return; // perms not needed below Android 13
+			}
+
+			// Requires a current activity; the request result comes back to that activity with
+			// request code 1.
+			Activity currentActivity = Platform.CurrentActivity;
+			string perm = global::Android.Manifest.Permission.PostNotifications;
+			if (currentActivity.CheckSelfPermission(perm) != global::Android.Content.PM.Permission.Granted)
+			{
+				string[] permissions = new string[] { perm };
+				currentActivity.RequestPermissions(permissions, 1); // 1 = Notifications
+			}
+		}
+	}
+}

@@ -1,0 +1,20 @@
+using System;
+using CalroLio.Bradarex.Library.Droid.DependencyServices;
+using CalroLio.Bradarex.Library.Interfaces.DependencyServices;
+
+namespace CalroLio.Bradarex.Library.Droid.DependencyServices
+{
+    public class SQLite : ISQLite
+    {
+        /// <summary>
+        /// The database folder is the app's personal documents folder.
+        /// </summary>
+        public string DatabaseDirectory
+        {
+            get
+            {
+                return Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
+            }
+        }
+    }
+}
