@@ -11,6 +11,16 @@ namespace CalroLio.Bradarex.Spaans.Droid {
         static Resource() {
             global::Android.Runtime.ResourceIdManager.UpdateIdValues();
         }
+        
+        public partial class Style {
+            
+            static Style() {
+                global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+            }
+            
+            private Style() {
+            }
+        }
     }
 }
 #pragma warning restore 1591

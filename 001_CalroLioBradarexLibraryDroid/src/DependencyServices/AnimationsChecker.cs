@@ -4,6 +4,7 @@ using Android.Provider;
 using CalroLio.Bradarex.Library.Droid.DependencyServices;
 using CalroLio.Bradarex.Library.Interfaces.DependencyServices;
 
+[assembly: Xamarin.Forms.Dependency(typeof(global::CalroLio.Bradarex.Library.Droid.DependencyServices.AnimationsChecker))]
 namespace CalroLio.Bradarex.Library.Droid.DependencyServices
 {
     public class AnimationsChecker : Interfaces.DependencyServices.IAnimationsChecker

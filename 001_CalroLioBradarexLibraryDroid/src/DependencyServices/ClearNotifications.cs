@@ -4,6 +4,7 @@ using CalroLio.Bradarex.Library.Droid.DependencyServices;
 using CalroLio.Bradarex.Library.Interfaces.DependencyServices;
 using Xamarin.Essentials;
 
+[assembly: Xamarin.Forms.Dependency(typeof(global::CalroLio.Bradarex.Library.Droid.DependencyServices.ClearNotifications))]
 namespace CalroLio.Bradarex.Library.Droid.DependencyServices
 {
     class ClearNotifications : Interfaces.DependencyServices.IClearNotifications

@@ -7,6 +7,7 @@ using Firebase.Messaging;
 using CalroLio.Bradarex.Library.Droid.DependencyServices;
 using CalroLio.Bradarex.Library.Interfaces.DependencyServices;
 
+[assembly: Xamarin.Forms.Dependency(typeof(global::CalroLio.Bradarex.Library.Droid.DependencyServices.DeviceInfo))]
 namespace CalroLio.Bradarex.Library.Droid.DependencyServices
 {
     public class DeviceInfo : IDeviceInfo

@@ -6,6 +6,7 @@ using CalroLio.Bradarex.Library.Droid.DependencyServices;
 using CalroLio.Bradarex.Library.Interfaces.DependencyServices;
 using CalroLio.Bradarex.Library.Models;
 
+[assembly: Xamarin.Forms.Dependency(typeof(global::CalroLio.Bradarex.Library.Droid.DependencyServices.Localize))]
 namespace CalroLio.Bradarex.Library.Droid.DependencyServices
 {
     public class Localize : Interfaces.DependencyServices.ILocalize

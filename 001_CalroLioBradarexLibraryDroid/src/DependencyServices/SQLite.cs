@@ -2,6 +2,7 @@ using System;
 using CalroLio.Bradarex.Library.Droid.DependencyServices;
 using CalroLio.Bradarex.Library.Interfaces.DependencyServices;
 
+[assembly: Xamarin.Forms.Dependency(typeof(global::CalroLio.Bradarex.Library.Droid.DependencyServices.SQLite))]
 namespace CalroLio.Bradarex.Library.Droid.DependencyServices
 {
     public class SQLite : ISQLite

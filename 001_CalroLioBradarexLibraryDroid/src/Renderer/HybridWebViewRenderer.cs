@@ -17,6 +17,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using HybridWebView = CalroLio.Bradarex.Library.Views.HybridWebView;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(CalroLio.Bradarex.Library.Views.HybridWebView), typeof(CalroLio.Bradarex.Library.Droid.Renderer.HybridWebViewRenderer))]
 namespace CalroLio.Bradarex.Library.Droid.Renderer
 {
     /// <summary>

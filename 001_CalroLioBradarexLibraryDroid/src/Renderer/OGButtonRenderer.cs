@@ -4,6 +4,7 @@ using CalroLio.Bradarex.Library.Views;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(CalroLio.Bradarex.Library.Views.OGButton), typeof(CalroLio.Bradarex.Library.Droid.Renderer.OGButtonRenderer))]
 namespace CalroLio.Bradarex.Library.Droid.Renderer
 {
     /// <summary>

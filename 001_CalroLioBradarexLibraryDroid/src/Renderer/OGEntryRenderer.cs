@@ -6,6 +6,7 @@ using CalroLio.Bradarex.Library.Droid.Renderer;
 using CalroLio.Bradarex.Library.Views;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(CalroLio.Bradarex.Library.Views.OGEntry), typeof(CalroLio.Bradarex.Library.Droid.Renderer.OGEntryRenderer))]
 namespace CalroLio.Bradarex.Library.Droid.Renderer
 {
     public class OGEntryRenderer : EntryRenderer

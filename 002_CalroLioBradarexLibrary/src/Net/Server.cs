@@ -76,7 +76,7 @@ namespace CalroLio.Bradarex.Library.Net
 			this.AppVersionFolder = split[0] + "." + split[1];
 		}
 
-		internal async Task<ServerSettingsResponse> GetServerSettings(CancellationToken token)
+		internal async Task<ServerSettingsResponse> GetServerSettings(CancellationToken token = default)
 		{
 			var request = new ServerSettingsRequest();
 			return await Execute<ServerSettingsRequest, ServerSettingsResponse, 
@@ -100,13 +100,13 @@ namespace CalroLio.Bradarex.Library.Net
 			return response;
 		}
 
-		internal Task<CalendarResponse> GetCalendar(int level, CancellationToken token)
+		internal Task<CalendarResponse> GetCalendar(int level, CancellationToken token = default)
 		{
 			var request = new CalendarRequest(level);
 			return Execute<CalendarRequest, CalendarResponse, Calendar>(request, token);
 		}
 
-		internal Task<TestResponse> GetTest(Test test, CancellationToken token)
+		internal Task<TestResponse> GetTest(Test test, CancellationToken token = default)
 		{
 			var request = new GetTestRequest(test);
 			return this.Execute<TestRequest, TestResponse, Test>(request, token);
@@ -170,12 +170,12 @@ namespace CalroLio.Bradarex.Library.Net
 			return await this.Execute<TRequestType, MessageResponse, Models.Messages.Message>(request, token);
 		}
 
-		internal async void LoginForNotifications(CancellationToken token)
+		internal async void LoginForNotifications(CancellationToken token = default)
 		{
 			await SendNotificationRelatedRequest<LoginForNotificationsRequest>(token, true, true);
 		}
 
-		internal async void LogoutForNotifications(CancellationToken token)
+		internal async void LogoutForNotifications(CancellationToken token = default)
 		{
 			var response = await SendNotificationRelatedRequest<LogoutForNotificationsRequest>(token, false, false);
 		}
@@ -340,6 +340,7 @@ namespace CalroLio.Bradarex.Library.Net
 			await OpenWebsite(url);
 		}
 
+		private BrowserLaunchOptions _browserOptions;
 		private BrowserLaunchOptions browserOptions
 		{
 			get

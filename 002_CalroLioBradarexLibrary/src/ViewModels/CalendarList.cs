@@ -37,10 +37,10 @@ namespace CalroLio.Bradarex.Library.ViewModels
                 // may be opened.
                 tutorialIDs = tutorialIDs ?? new Guid[]
                 {
-                    Tutorial.CalendarID,
-                    Tutorial.CalendarLevelID,
-                    Tutorial.CalendarTestDaysID,
-                    Tutorial.CalendarPullDownToRefreshID
+                    Models.Tutorial.CalendarID,
+                    Models.Tutorial.CalendarLevelID,
+                    Models.Tutorial.CalendarTestDaysID,
+                    Models.Tutorial.CalendarPullDownToRefreshID
                 };
 
                 return tutorialIDs;
@@ -268,12 +268,12 @@ namespace CalroLio.Bradarex.Library.ViewModels
         /// Get the test model from the server. Note that we need
         /// to execute asynchrounosly, so that the popup is actually shown.
         /// </summary>
-        private async Task _dayTapped(Test test)
+        private async Task _dayTapped(Models.Test test)
         {
             if (test.IsDone)
             {
                 // Tapping a finished test asks first and reloads it only when the user agrees.
-                await BradarexApp.Me.ShowRemovableDialog(RemovableDialog.CreateTestAlreadyDoneDialog(test), async decision =>
+                await BradarexApp.Me.ShowRemovableDialog(Models.RemovableDialog.CreateTestAlreadyDoneDialog(test), async decision =>
                 {
                     if (decision)
                         await loadTest(test);
@@ -283,11 +283,11 @@ namespace CalroLio.Bradarex.Library.ViewModels
                 await loadTest(test);
         }
 
-        private async Task loadTest(Test model)
+        private async Task loadTest(Models.Test model)
         {
             // The popup shows while the test is fetched; on success the test page opens, otherwise
             // ShowError runs.
-            await RequestWithPopup<TestResponse, Test>(Strings.loading_test,
+            await RequestWithPopup<TestResponse, Models.Test>(Strings.loading_test,
                 () => BradarexApp.Me.Server.GetTest(model),
                 test => BradarexApp.Me.ShowTest(test),
                 ShowError);

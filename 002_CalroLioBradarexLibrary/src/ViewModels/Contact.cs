@@ -40,8 +40,8 @@ namespace CalroLio.Bradarex.Library.ViewModels
             // The exception argument is null, so no extra exception handling is passed to Execute
             // here.
             await Execute(
-                request: () => BradarexApp.Me.Server.OpenBradarexWebsite(34),
-                exception: null);
+                method: () => BradarexApp.Me.Server.OpenBradarexWebsite(34),
+                onException: null);
         }
     }
 }

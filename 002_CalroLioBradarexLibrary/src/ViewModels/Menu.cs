@@ -212,9 +212,7 @@ namespace CalroLio.Bradarex.Library.ViewModels {
 				}
 			} else {
 				if (groupsMenuItem != null) {
-					// Looks up the view model in NavigationItems although it was inserted into
-					// MenuItems.
-					MenuItems.Remove(NavigationItems.First(x => x.Model == groupsMenuItem));
+					MenuItems.Remove(MenuItems.First(x => x.Model == groupsMenuItem));
 					Model.MenuItems.Remove(groupsMenuItem);
 				}
 			}

@@ -52,7 +52,7 @@ namespace CalroLio.Bradarex.Library.ViewModels
                 else
                     filePath = SEND_ICON_FILE_OFF;
 
-                return ImageSource.FromResource(filePath, null);
+                return ImageSource.FromResource(filePath);
             }
         }
 
@@ -129,7 +129,7 @@ namespace CalroLio.Bradarex.Library.ViewModels
 
         private async Task gradeTestClicked()
         {
-            await this.RequestWithPopup(Strings.loading_results,
+            await this.RequestWithPopup<Net.Responses.GradeResponse, Answers>(Strings.loading_results,
                                          () => BradarexApp.Me.Server.GradeTest(this.Model, System.Threading.CancellationToken.None),
                                          this.onSendAnswersSucceeded,
                                          this.ShowError);

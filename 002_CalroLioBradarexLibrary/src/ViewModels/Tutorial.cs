@@ -23,7 +23,7 @@ namespace CalroLio.Bradarex.Library.ViewModels
         public ImageSource Image
         {
             // Screens without an image path get no image rather than a failed resource lookup.
-            get { return (Model.ImagePath != null ? ImageSource.FromResource(Model.ImagePath, null) : null); }
+            get { return (Model.ImagePath != null ? ImageSource.FromResource(Model.ImagePath) : null); }
         }
 
         public string Content

@@ -11,12 +11,12 @@ using Xamarin.Forms;
 namespace CalroLio.Bradarex.Library.ViewModels.Forms
 {
     /// <summary>
-    /// Registered under "list"; FormOption.TYPE is passed as well.
+    /// Registered under "list".
     /// </summary>
-    [Forms(TYPE, FormOption.TYPE)]
+    [Forms(TYPE)]
     public class ListField : FormField<Picker>
     {
-        public static string TYPE = "list";
+        public const string TYPE = "list";
 
         public ObservableCollection<FormOption> Options { get; } = new ObservableCollection<FormOption>();
 

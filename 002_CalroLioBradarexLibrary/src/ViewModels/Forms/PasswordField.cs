@@ -5,7 +5,7 @@ namespace CalroLio.Bradarex.Library.ViewModels.Forms
     [Forms(TYPE)]
     public class PasswordField : StringField
     {
-        public static string TYPE = "password";
+        public const string TYPE = "password";
 
         /// <summary>
         /// Only this override differs from StringField, so the entry masks its input.

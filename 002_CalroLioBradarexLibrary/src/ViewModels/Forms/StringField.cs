@@ -8,7 +8,7 @@ namespace CalroLio.Bradarex.Library.ViewModels.Forms
     [Forms(TYPE)]
     public class StringField : FormField<Entry>
     {
-        public static string TYPE = "string";
+        public const string TYPE = "string";
 
         public virtual bool IsPassword => false;
         public virtual Keyboard Keyboard => Keyboard.Default;

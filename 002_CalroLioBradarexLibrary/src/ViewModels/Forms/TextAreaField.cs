@@ -6,7 +6,7 @@ namespace CalroLio.Bradarex.Library.ViewModels.Forms
     [Forms(TYPE)]
     public class TextAreaField : FormField<Editor>
     {
-        public static string TYPE = "textarea";
+        public const string TYPE = "textarea";
 
         public LayoutOptions VerticalOptions => LayoutOptions.StartAndExpand;
         /// <summary>

@@ -1,0 +1,13 @@
+using System;
+
+namespace CalroLio.Bradarex.Library.Events
+{
+    public class CarouselViewPositionChangedEvent : SyncEvent<CarouselViewPositionChangedEvent, CarouselViewPositionChangedEventArgs>
+    {
+    }
+
+    public class CarouselViewPositionChangedEventArgs : EventArgs
+    {
+        public int Position { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace CalroLio.Bradarex.Library.Interfaces.DependencyServices
+{
+    public interface IAnimationsChecker
+    {
+        bool AreAnimationsEnabled { get; }
+    }
+}

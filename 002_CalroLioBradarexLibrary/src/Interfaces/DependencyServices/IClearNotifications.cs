@@ -1,0 +1,9 @@
+namespace CalroLio.Bradarex.Library.Interfaces.DependencyServices
+{
+    public interface IClearNotifications
+    {
+        void ClearAllNotifications();
+
+        void CheckNotificationPermission();
+    }
+}

@@ -1,0 +1,11 @@
+using System.Globalization;
+
+namespace CalroLio.Bradarex.Library.Interfaces.DependencyServices
+{
+    public interface ILocalize
+    {
+        void SetLocale(CultureInfo cultureInfo);
+
+        CultureInfo GetCurrentCultureInfo();
+    }
+}

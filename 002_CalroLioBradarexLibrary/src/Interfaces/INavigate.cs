@@ -1,0 +1,9 @@
+using Xamarin.Forms;
+
+namespace CalroLio.Bradarex.Library.Interfaces
+{
+    public interface INavigate
+    {
+        INavigation Navigation { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace CalroLio.Bradarex.Library.Interfaces
+{
+    public interface IView
+    {
+        IViewModel ViewModel { get; set; }
+    }
+}

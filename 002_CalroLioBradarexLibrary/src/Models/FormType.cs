@@ -1,0 +1,9 @@
+namespace CalroLio.Bradarex.Library.Models
+{
+    public enum FormType
+    {
+        ChangeNickname,
+        ChangePassword,
+        Registration
+    }
+}

@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+
+namespace CalroLio.Bradarex.Library.Models
+{
+    public class Menu : Model
+    {
+        public List<MenuItem> MenuItems { get; } = new List<MenuItem>();
+
+        public void Add(params MenuItem[] menuItems)
+        {
+            MenuItems.AddRange(menuItems);
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace CalroLio.Bradarex.Library.Models
+{
+    public enum QuestionType
+    {
+        Open,
+        MultipleChoice
+    }
+}

@@ -1,0 +1,9 @@
+namespace CalroLio.Bradarex.Library.Net.Requests
+{
+	internal class DisableEmailsRequest : EmailRequest
+	{
+		public DisableEmailsRequest() : base("disableEmails")
+		{
+		}
+	}
+}

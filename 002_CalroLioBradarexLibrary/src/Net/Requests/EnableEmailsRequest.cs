@@ -1,0 +1,9 @@
+namespace CalroLio.Bradarex.Library.Net.Requests
+{
+	internal class EnableEmailsRequest : EmailRequest
+	{
+		public EnableEmailsRequest() : base("enableEmails")
+		{
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace CalroLio.Bradarex.Library.Net.Requests
+{
+	internal class EnableNotificationsRequest : NotificationRequest
+	{
+		public EnableNotificationsRequest() : base("enableNotifications")
+		{
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace CalroLio.Bradarex.Library.Net.Requests
+{
+	internal class LogoutForNotificationsRequest : NotificationRequest
+	{
+		public LogoutForNotificationsRequest() : base("logoutForNotifications")
+		{
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace CalroLio.Bradarex.Library.Net.Requests
+{
+	internal class ServerSettingsRequest : Request
+	{
+		public ServerSettingsRequest() : base("serverSettings")
+		{
+		}
+	}
+}

@@ -1,0 +1,13 @@
+using Xamarin.Forms.Xaml;
+
+namespace CalroLio.Bradarex.Library.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class Contact : View
+    {
+        public Contact()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,7 @@
+// Stands in for FFImageLoading.Transformations.TintTransformation: the app only creates one.
+namespace FFImageLoading.Transformations
+{
+    public class TintTransformation
+    {
+    }
+}

@@ -1,0 +1,31 @@
+// Stands in for Rg.Plugins.Popup.Animations.ScaleAnimation: it only holds the settings the XAML gives it.
+using Xamarin.Forms;
+
+namespace Rg.Plugins.Popup.Animations
+{
+    public enum MoveAnimationOptions
+    {
+        Center
+    }
+
+    public class ScaleAnimation
+    {
+        public MoveAnimationOptions PositionIn { get; set; }
+
+        public MoveAnimationOptions PositionOut { get; set; }
+
+        public double ScaleIn { get; set; }
+
+        public double ScaleOut { get; set; }
+
+        public uint DurationIn { get; set; }
+
+        public uint DurationOut { get; set; }
+
+        public Easing EasingIn { get; set; }
+
+        public Easing EasingOut { get; set; }
+
+        public bool HasBackgroundAnimation { get; set; }
+    }
+}
