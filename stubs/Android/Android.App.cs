@@ -89,6 +89,8 @@ namespace Android.App
 
         static readonly HashSet<string> grantedPermissions = new HashSet<string>();
 
+        bool requestingPermissions;
+
         public Activity()
         {
         }
@@ -163,19 +165,29 @@ namespace Android.App
             }
         }
 
+        /// <summary>
+        /// One request at a time: a request made while another waits for the user is cancelled
+        /// (answered with no permissions). Permissions that are all granted already are answered at once.
+        /// </summary>
         public void RequestPermissions(string[] permissions, int requestCode)
         {
-            if (PermissionsRequested != null)
+            if (requestingPermissions)
             {
-                PermissionsRequested(this, permissions, requestCode);
+                MainLooper.Post(() => OnRequestPermissionsResult(requestCode, new string[0], new Permission[0]));
                 return;
             }
-            Permission[] results = new Permission[permissions.Length];
+            Permission[] granted = new Permission[permissions.Length];
             for (int i = 0; i < permissions.Length; i++)
             {
-                results[i] = Permission.Granted;
+                granted[i] = Permission.Granted;
             }
-            SendPermissionsResult(requestCode, permissions, results);
+            if (PermissionsRequested == null || Array.TrueForAll(permissions, p => CheckSelfPermission(p) == Permission.Granted))
+            {
+                SendPermissionsResult(requestCode, permissions, granted);
+                return;
+            }
+            requestingPermissions = true;
+            PermissionsRequested(this, permissions, requestCode);
         }
 
         /// <summary>
@@ -183,6 +195,7 @@ namespace Android.App
         /// </summary>
         internal void SendPermissionsResult(int requestCode, string[] permissions, Permission[] grantResults)
         {
+            requestingPermissions = false;
             lock (grantedPermissions)
             {
                 for (int i = 0; i < permissions.Length; i++)

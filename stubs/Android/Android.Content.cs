@@ -54,7 +54,7 @@ namespace Android.Content.PM
         {
         }
 
-        public string PackageName { get; internal set; }
+        internal string PackageName { get; set; }
 
         public string VersionName { get; internal set; }
 

@@ -8,7 +8,6 @@ namespace Android.Views
     [Flags]
     public enum GravityFlags
     {
-        NoGravity = 0,
         CenterVertical = 16
     }
 
@@ -77,7 +76,6 @@ namespace Android.Views.InputMethods
     [Flags]
     public enum HideSoftInputFlags
     {
-        None = 0
     }
 
     public sealed class InputMethodManager : Java.Lang.Object

@@ -6,11 +6,11 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Threading;
 using Android.Webkit;
-using WebView = Android.Webkit.WebView;
 using Java.Interop;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
+using WebView = Android.Webkit.WebView;
 
 namespace AndroidDevice
 {

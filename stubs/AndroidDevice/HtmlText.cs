@@ -13,7 +13,7 @@ namespace AndroidDevice
     /// </summary>
     internal static class HtmlText
     {
-        static readonly Regex hidden = new Regex(@"<(head|script|style)\b.*?</\1\s*>", RegexOptions.Singleline | RegexOptions.IgnoreCase);
+        static readonly Regex hidden = new Regex(@"<(head|script|style)\b.*?</\1\s*>|<!--.*?-->|<![^>]*>", RegexOptions.Singleline | RegexOptions.IgnoreCase);
         static readonly Regex tag = new Regex(@"<(/?)([a-zA-Z0-9]+)((?:\s+[^\s=>/]+(?:\s*=\s*(?:'[^']*'|""[^""]*""|[^\s>]+))?)*)\s*/?>", RegexOptions.Singleline);
         static readonly Regex attribute = new Regex(@"([^\s=>/]+)(?:\s*=\s*('([^']*)'|""([^""]*)""|([^\s>]+)))?", RegexOptions.Singleline);
         static readonly HashSet<string> blocks = new HashSet<string> { "p", "div", "h1", "h2", "h3", "h4", "h5", "h6", "tr", "table", "br", "li", "ul", "ol", "body", "html", "hr" };

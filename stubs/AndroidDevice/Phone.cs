@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
-using Stopwatch = System.Diagnostics.Stopwatch;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -13,6 +12,7 @@ using Android.Content.PM;
 using Android.OS;
 using Android.Runtime;
 using Xamarin.Forms.Platform.Android;
+using Stopwatch = System.Diagnostics.Stopwatch;
 
 namespace AndroidDevice
 {
@@ -142,7 +142,7 @@ namespace AndroidDevice
 
         /// <summary>
         /// Waits until the app is idle: nothing ran on the main thread for a while, nothing is due
-        /// there soon (animations tick every 16 ms), no work is queued, and the timers the app
+        /// there soon (animations tick every 16 ms), no background work is queued or running, and the timers the app
         /// started (delays, request time-outs) are done, or have been running for three quiet seconds.
         /// </summary>
         void settle()
@@ -152,6 +152,7 @@ namespace AndroidDevice
             const int longest = 60000;
             Stopwatch watch = Stopwatch.StartNew();
             long lastHandled = MainLooper.Handled;
+            long lastTimers = Timer.ActiveCount;
             long quietSince = 0;
             while (!stopped && watch.ElapsedMilliseconds < longest)
             {
@@ -159,8 +160,14 @@ namespace AndroidDevice
                 long now = watch.ElapsedMilliseconds;
                 long handled = MainLooper.Handled;
                 long? due = MainLooper.NextDueIn;
-                bool busy = handled != lastHandled || (due.HasValue && due.Value <= quietNeeded) || ThreadPool.PendingWorkItemCount > 0;
+                ThreadPool.GetMaxThreads(out int maxWorkers, out _);
+                ThreadPool.GetAvailableThreads(out int availableWorkers, out _);
+                long timers = Timer.ActiveCount;
+                // A timer that fires or starts counts as activity: its work may not have reached
+                // the main thread yet.
+                bool busy = handled != lastHandled || timers != lastTimers || (due.HasValue && due.Value <= quietNeeded) || ThreadPool.PendingWorkItemCount > 0 || availableWorkers < maxWorkers;
                 lastHandled = handled;
+                lastTimers = timers;
                 if (busy)
                 {
                     quietSince = now;
@@ -171,7 +178,6 @@ namespace AndroidDevice
                 {
                     continue;
                 }
-                long timers = Timer.ActiveCount;
                 if (timers <= timerBaseline || quiet >= timerGrace)
                 {
                     timerBaseline = timers;

@@ -1,11 +1,9 @@
 // Stands in for an Android phone's screen: it shows the app's pages (as Xamarin.Forms' Android platform would), creates their renderers, and prints what is shown as text.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
-using System.Text;
 using Android.App;
 using Android.Content.PM;
 using Rg.Plugins.Popup.Services;

@@ -184,9 +184,13 @@ namespace AndroidDevice
             {
                 if (NameScope.GetNameScope(element) is NameScope scope && nameScopeValues?.GetValue(scope) is IDictionary values)
                 {
+                    // The root's own name in its scope is the name it gives itself, not one its page gives it.
                     foreach (DictionaryEntry entry in values)
                     {
-                        names.TryAdd(entry.Key, (string)entry.Value);
+                        if (entry.Key != element)
+                        {
+                            names.TryAdd(entry.Key, (string)entry.Value);
+                        }
                     }
                 }
                 for (Type type = element.GetType(); type != null && type.Assembly != typeof(Element).Assembly; type = type.BaseType)
@@ -215,7 +219,9 @@ namespace AndroidDevice
             if (tap != null)
             {
                 item.Tap = tap;
-                item.Text = string.Join(" ", textsOf(element).Where(t => !string.IsNullOrEmpty(t)));
+                // Its words, or else the pictures it shows.
+                List<string> texts = textsOf(element, false).Where(t => !string.IsNullOrEmpty(t)).ToList();
+                item.Text = string.Join(" ", texts.Count > 0 ? texts : textsOf(element, true).Where(t => !string.IsNullOrEmpty(t)));
                 add(shown, item, "[tap]");
                 return;
             }
@@ -298,9 +304,10 @@ namespace AndroidDevice
             IReadOnlyList<Element> children = ((IElementController)element).LogicalChildren;
             if (children.Count == 0)
             {
-                // A leaf of another kind (an image, a box): shown when it is named or shows a picture.
+                // A leaf of another kind (an image, a box): shown when it is named or shows a picture;
+                // an empty layout shows nothing.
                 string source = imageSourceOf(element);
-                if (name != null || source != null)
+                if ((name != null && !(element is Layout)) || source != null)
                 {
                     item.Text = source;
                     add(shown, item);
@@ -369,9 +376,9 @@ namespace AndroidDevice
         }
 
         /// <summary>
-        /// The texts shown inside an element, in order.
+        /// The texts shown inside an element, in order (or the names of the pictures it shows).
         /// </summary>
-        IEnumerable<string> textsOf(Element element)
+        IEnumerable<string> textsOf(Element element, bool pictures)
         {
             if (element is VisualElement visual && (!visual.IsVisible || visual.Opacity <= 0))
             {
@@ -392,12 +399,15 @@ namespace AndroidDevice
             IReadOnlyList<Element> children = ((IElementController)element).LogicalChildren;
             if (children.Count == 0)
             {
-                yield return imageSourceOf(element);
+                if (pictures)
+                {
+                    yield return imageSourceOf(element);
+                }
                 yield break;
             }
             foreach (Element child in children.ToList())
             {
-                foreach (string text in textsOf(child))
+                foreach (string text in textsOf(child, pictures))
                 {
                     yield return text;
                 }
@@ -436,24 +446,39 @@ namespace AndroidDevice
                 case UriImageSource uri:
                     return uri.Uri?.ToString();
                 case StreamImageSource stream:
-                    object target = stream.Stream?.Target;
-                    if (target != null)
-                    {
-                        foreach (FieldInfo field in target.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-                        {
-                            if (field.FieldType == typeof(string) && field.GetValue(target) is string resource && resource.Contains('.'))
-                            {
-                                string[] parts = resource.Split('.');
-                                return parts.Length >= 2 ? parts[parts.Length - 2] + "." + parts[parts.Length - 1] : resource;
-                            }
-                        }
-                    }
-                    return "image";
+                    return resourceNameIn(stream.Stream, 3) ?? "image";
                 case null:
                     return null;
                 default:
                     return "image";
             }
+        }
+
+        /// <summary>
+        /// The embedded resource a stream source reads ("icon_x.png"), found in the captured values
+        /// of its delegates.
+        /// </summary>
+        static string resourceNameIn(Delegate source, int depth)
+        {
+            object target = source?.Target;
+            if (target == null || depth == 0)
+            {
+                return null;
+            }
+            foreach (FieldInfo field in target.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                object value = field.GetValue(target);
+                if (value is string resource && resource.Contains('.'))
+                {
+                    string[] parts = resource.Split('.');
+                    return parts[parts.Length - 2] + "." + parts[parts.Length - 1];
+                }
+                if (value is Delegate inner && resourceNameIn(inner, depth - 1) is string name)
+                {
+                    return name;
+                }
+            }
+            return null;
         }
 
         #endregion

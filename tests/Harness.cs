@@ -1,0 +1,112 @@
+// Test helper: runs the server stand-in and the phone stand-in as the README's start command does,
+// each in its own process, so every test gets a fresh app on its own port and storage folder.
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+
+namespace Bradarex.Tests
+{
+    public sealed class Website : IDisposable
+    {
+        private readonly Process process;
+
+        public string Host { get; }
+
+        public Website()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            Host = "http://127.0.0.1:" + port;
+            process = Harness.Start("BradarexServer", "--port " + port);
+            for (int i = 0; i < 300; i++)
+            {
+                try
+                {
+                    using (new TcpClient("127.0.0.1", port))
+                    {
+                        return;
+                    }
+                }
+                catch (SocketException)
+                {
+                    Thread.Sleep(100);
+                }
+            }
+            throw new TimeoutException("The server stand-in did not start.");
+        }
+
+        public void Dispose()
+        {
+            process.Kill(true);
+            process.Dispose();
+        }
+    }
+
+    public sealed class Phone : IDisposable
+    {
+        public string Storage { get; } = Directory.CreateTempSubdirectory("phone").FullName;
+
+        /// <summary>
+        /// Starts the app on the phone, types the commands and returns all the phone printed.
+        /// </summary>
+        public string Run(Website website, params string[] commands)
+        {
+            using Process process = Harness.Start("AndroidDevice", "--storage " + Storage, website?.Host);
+            foreach (string command in commands)
+            {
+                process.StandardInput.WriteLine(command);
+            }
+            process.StandardInput.Close();
+            var output = process.StandardOutput.ReadToEndAsync();
+            if (!process.WaitForExit(180000))
+            {
+                process.Kill(true);
+                throw new TimeoutException("The phone did not stop: " + output.Result);
+            }
+            return output.Result;
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(Storage, true);
+        }
+    }
+
+    internal static class Harness
+    {
+        internal static Process Start(string project, string arguments, string host = null)
+        {
+            string root = AppContext.BaseDirectory;
+            while (!File.Exists(Path.Combine(root, "Bradarex.sln")))
+            {
+                root = Path.GetDirectoryName(root);
+            }
+            string configuration = AppContext.BaseDirectory.Contains("Release") ? "Release" : "Debug";
+            string dll = Path.Combine(root, "stubs", project, "bin", configuration, "net10.0", project + ".dll");
+            var info = new ProcessStartInfo("dotnet", "\"" + dll + "\" " + arguments)
+            {
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                RedirectStandardError = project == "BradarexServer",
+                UseShellExecute = false,
+            };
+            if (host != null)
+            {
+                info.Environment["BRADAREX_HOST"] = host;
+            }
+            Process process = Process.Start(info);
+            if (info.RedirectStandardError)
+            {
+                process.ErrorDataReceived += (s, e) => { };
+                process.BeginErrorReadLine();
+            }
+            return process;
+        }
+    }
+}
