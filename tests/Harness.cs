@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
 using System.Threading;
 
 namespace Bradarex.Tests
@@ -13,17 +14,42 @@ namespace Bradarex.Tests
     public sealed class Website : IDisposable
     {
         private readonly Process process;
+        private readonly StringBuilder log = new StringBuilder();
 
         public string Host { get; }
 
-        public Website()
+        /// <summary>
+        /// What the server stand-in wrote so far: a "[server] action -> answer" line for each request.
+        /// </summary>
+        public string Log
+        {
+            get
+            {
+                lock (log)
+                {
+                    return log.ToString();
+                }
+            }
+        }
+
+        /// <summary>
+        /// The arguments go to the server stand-in after its port (such as --groups).
+        /// </summary>
+        public Website(string arguments = null)
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             int port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
             Host = "http://127.0.0.1:" + port;
-            process = Harness.Start("BradarexServer", "--port " + port);
+            process = Harness.Start("BradarexServer", "--port " + port + (arguments == null ? "" : " " + arguments));
+            process.ErrorDataReceived += (s, e) =>
+            {
+                lock (log)
+                {
+                    log.AppendLine(e.Data);
+                }
+            };
             for (int i = 0; i < 300; i++)
             {
                 try

@@ -33,22 +33,28 @@ namespace Java.Util
 {
     public sealed class Locale : Java.Lang.Object
     {
+        static Locale setDefault;
+
         readonly string language;
         readonly string country;
 
-        Locale(string language, string country)
+        public Locale(string language, string country)
         {
             this.language = language;
             this.country = country;
         }
 
         /// <summary>
-        /// The phone's locale, taken from the LANG setting of the machine (en_US when none).
+        /// The phone's locale: the one set, else the LANG setting of the machine (en_US when none).
         /// </summary>
         public static Locale Default
         {
             get
             {
+                if (setDefault != null)
+                {
+                    return setDefault;
+                }
                 string lang = Environment.GetEnvironmentVariable("LANG");
                 if (string.IsNullOrEmpty(lang) || lang == "C" || lang.StartsWith("C.") || lang == "POSIX")
                 {
@@ -57,6 +63,10 @@ namespace Java.Util
                 string name = lang.Split('.', '@')[0];
                 string[] parts = name.Split('_', '-');
                 return new Locale(parts[0], parts.Length > 1 ? parts[1] : "");
+            }
+            set
+            {
+                setDefault = value;
             }
         }
 

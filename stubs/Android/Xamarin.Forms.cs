@@ -32,7 +32,7 @@ namespace Xamarin.Forms
         /// </summary>
         public static void Init(global::Android.Content.Context activity, global::Android.OS.Bundle bundle)
         {
-            Device.PlatformServices = new AndroidPlatformServices();
+            Device.PlatformServices = new AndroidPlatformServices(activity);
             Device.Info = new AndroidDeviceInfo();
             Device.SetIdiom(TargetIdiom.Phone);
             DependencyService.Register<ISystemResourcesProvider, AndroidSystemResourcesProvider>();
@@ -46,6 +46,13 @@ namespace Xamarin.Forms.Platform.Android
     internal sealed class AndroidPlatformServices : IPlatformServices
     {
         static readonly HttpClient http = new HttpClient();
+
+        readonly global::Android.Content.Context context;
+
+        internal AndroidPlatformServices(global::Android.Content.Context context)
+        {
+            this.context = context;
+        }
 
         public bool IsInvokeRequired => !global::Android.OS.MainLooper.IsMainThread;
 
@@ -149,13 +156,11 @@ namespace Xamarin.Forms.Platform.Android
         }
 
         /// <summary>
-        /// Raised when the app asks to quit; the phone closes it.
+        /// Quitting finishes the app's activity.
         /// </summary>
-        internal static event Action QuitRequested;
-
         public void QuitApplication()
         {
-            QuitRequested?.Invoke();
+            (context as global::Android.App.Activity)?.Finish();
         }
 
         /// <summary>

@@ -82,6 +82,9 @@ namespace AndroidDevice
                 case "js":
                     js(rest);
                     break;
+                case "look":
+                    OnMain(() => look(rest));
+                    break;
                 default:
                     say("unknown command: " + command);
                     break;
@@ -205,9 +208,13 @@ namespace AndroidDevice
             Shown shown = find(capture.Elements, x, s => s.Element is Switch || s.Element is CheckBox);
             if (shown == null)
             {
-                // The label beside a switch names it.
+                // The label beside a switch names it (the switch sits in its layout or one around it).
                 Shown label = find(capture.Elements, x, s => s.Element is Label);
-                Element beside = (label?.Element.Parent as Layout<View>)?.Children.FirstOrDefault(c => c is Switch || c is CheckBox);
+                Element beside = null;
+                for (Element parent = label?.Element.Parent; beside == null && parent is Layout<View> layout; parent = parent.Parent)
+                {
+                    beside = layout.Children.FirstOrDefault(c => c is Switch || c is CheckBox);
+                }
                 shown = capture.Elements.FirstOrDefault(s => s.Element == beside);
             }
             if (!usable(shown, x))
@@ -365,6 +372,52 @@ namespace AndroidDevice
                 // Forms is not started yet: only the display turns.
             }
             DeviceDisplay.SetOrientation(landscape ? DisplayOrientation.Landscape : DisplayOrientation.Portrait);
+        }
+
+        /// <summary>
+        /// What the eye sees of a shown element beyond its text: its background and text colours
+        /// (with the names the app's resources give them), bold, underlined or struck through.
+        /// </summary>
+        void look(string x)
+        {
+            Shown shown = find(screen.Capture().Elements, x);
+            if (shown == null)
+            {
+                say("nothing called \"" + x + "\" on the screen");
+                return;
+            }
+            List<string> parts = new List<string>();
+            if (shown.Element is VisualElement visual && visual.BackgroundColor != Color.Default)
+            {
+                parts.Add("background " + colour(visual.BackgroundColor));
+            }
+            if (shown.Element is Label label)
+            {
+                if (label.TextColor != Color.Default)
+                {
+                    parts.Add("text " + colour(label.TextColor));
+                }
+                if (label.FontAttributes.HasFlag(FontAttributes.Bold))
+                {
+                    parts.Add("bold");
+                }
+                if (label.TextDecorations.HasFlag(TextDecorations.Underline))
+                {
+                    parts.Add("underlined");
+                }
+                if (label.TextDecorations.HasFlag(TextDecorations.Strikethrough))
+                {
+                    parts.Add("struck through");
+                }
+            }
+            Console.WriteLine("[look] " + shown.Line + ": " + (parts.Count == 0 ? "plain" : string.Join(", ", parts)));
+        }
+
+        static string colour(Color color)
+        {
+            string hex = "#" + string.Concat(new[] { color.R, color.G, color.B }.Select(v => ((int)Math.Round(v * 255)).ToString("X2")));
+            IEnumerable<string> names = Xamarin.Forms.Application.Current.Resources.Where(r => r.Value is Color c && c == color).Select(r => r.Key);
+            return hex + (names.Any() ? " (" + string.Join("/", names.OrderBy(n => n, StringComparer.Ordinal)) + ")" : "");
         }
 
         /// <summary>

@@ -36,7 +36,10 @@ namespace AndroidDevice
                     string events = string.Join(" ", attributes.Where(a => a.Key.StartsWith("on")).Select(a => a.Key + ": " + a.Value));
                     if (name == "img")
                     {
-                        shown = "[" + (attributes.TryGetValue("alt", out string alt) ? alt : "image") + "]";
+                        // The picture (its file, as the screen names shown images) and its alternative text.
+                        string picture = attributes.TryGetValue("src", out string src) ? src.Substring(src.LastIndexOf('/') + 1) : null;
+                        attributes.TryGetValue("alt", out string alt);
+                        shown = "[" + (picture != null && alt != null ? picture + ": " + alt : picture ?? alt ?? "image") + "]";
                     }
                     else if (name == "input" || name == "textarea")
                     {

@@ -309,6 +309,15 @@ namespace AndroidDevice
                     activities.Add(activity);
                 }
                 activity.PerformCreate(null);
+                // A phone creates activities on its main thread, so the culture the app set for its
+                // thread (its locale) is the main thread's.
+                var culture = System.Globalization.CultureInfo.CurrentCulture;
+                var uiCulture = System.Globalization.CultureInfo.CurrentUICulture;
+                OnMain(() =>
+                {
+                    System.Globalization.CultureInfo.CurrentCulture = culture;
+                    System.Globalization.CultureInfo.CurrentUICulture = uiCulture;
+                });
                 if (activity.IsFinishing)
                 {
                     continue;

@@ -299,12 +299,26 @@ namespace AndroidDevice
         /// </summary>
         internal Android.Webkit.WebView WebViewOf(Element element)
         {
+            return nativeViewOf(element) as Android.Webkit.WebView;
+        }
+
+        Android.Views.View nativeViewOf(Element element)
+        {
             if (!renderers.TryGetValue(element, out IVisualElementRenderer renderer))
             {
                 return null;
             }
             PropertyInfo nativeView = renderer.GetType().GetProperty("NativeView", BindingFlags.Instance | BindingFlags.NonPublic);
-            return nativeView?.GetValue(renderer) as Android.Webkit.WebView;
+            return nativeView?.GetValue(renderer) as Android.Views.View;
+        }
+
+        /// <summary>
+        /// An edit text draws its underline with its default background, so a background colour of
+        /// its own removes it.
+        /// </summary>
+        bool hasNoUnderline(Element element)
+        {
+            return nativeViewOf(element) is Android.Widget.EditText editText && editText.BackgroundColor.HasValue;
         }
 
         #endregion

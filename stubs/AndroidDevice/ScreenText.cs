@@ -222,7 +222,8 @@ namespace AndroidDevice
                 // Its words, or else the pictures it shows.
                 List<string> texts = textsOf(element, false).Where(t => !string.IsNullOrEmpty(t)).ToList();
                 item.Text = string.Join(" ", texts.Count > 0 ? texts : textsOf(element, true).Where(t => !string.IsNullOrEmpty(t)));
-                add(shown, item, "[tap]");
+                // A row of a list shown in bold (the selected item of a menu) says so.
+                add(shown, item, element is Layout<View> && isBold(element) ? "[tap] bold" : "[tap]");
                 return;
             }
 
@@ -256,7 +257,12 @@ namespace AndroidDevice
                     string text = input.Text ?? "";
                     item.Text = input is Entry entry && entry.IsPassword ? new string('•', text.Length) : text;
                     item.Placeholder = (input as Entry)?.Placeholder ?? (input as Editor)?.Placeholder;
-                    add(shown, item, string.IsNullOrEmpty(item.Placeholder) ? null : "placeholder \"" + item.Placeholder + "\"");
+                    string detail = string.IsNullOrEmpty(item.Placeholder) ? null : "placeholder \"" + item.Placeholder + "\"";
+                    if (hasNoUnderline(input))
+                    {
+                        detail = (detail == null ? "" : detail + " ") + "no underline";
+                    }
+                    add(shown, item, detail);
                     return;
                 case Switch toggle:
                     add(shown, item, toggle.IsToggled ? "on" : "off");
@@ -412,6 +418,11 @@ namespace AndroidDevice
                     yield return text;
                 }
             }
+        }
+
+        static bool isBold(Element element)
+        {
+            return element is Label label ? label.FontAttributes.HasFlag(FontAttributes.Bold) : ((IElementController)element).LogicalChildren.Any(isBold);
         }
 
         static string labelText(Label label)

@@ -55,14 +55,22 @@ namespace BradarexServer
 		private readonly XElement tests;
 		private readonly XElement forms;
 		private readonly Random random = new Random();
+		private readonly DateTime started = DateTime.Now;
 
 		private Dictionary<string, string> fields;
 
 		/// <summary>
-		/// Reads the data file and turns each day offset into the date it stands for.
+		/// The action the site refuses (--refuse): each request of it is answered with an error.
 		/// </summary>
-		public Data(string path)
+		private readonly string refused;
+
+		/// <summary>
+		/// Reads the data file and turns each day offset into the date it stands for; with hasGroups (--groups) the
+		/// settings say the site has groups.
+		/// </summary>
+		public Data(string path, bool hasGroups = false, string refused = null)
 		{
+			this.refused = refused;
 			var root = XDocument.Load(path).Root;
 			foreach (var element in root.Descendants().Where(x => x.Attribute("day") != null).ToList())
 			{
@@ -75,6 +83,10 @@ namespace BradarexServer
 			accounts = root.Element("accounts");
 			tests = root.Element("tests");
 			forms = root.Element("forms");
+			if (hasGroups)
+			{
+				settings.SetAttributeValue("hasGroups", "1");
+			}
 		}
 
 		public XElement Answer(Dictionary<string, string> requestFields)
@@ -82,6 +94,11 @@ namespace BradarexServer
 			fields = requestFields;
 			try
 			{
+				if (field("action") == refused)
+				{
+					throw new Failure(ERROR_UNKNOWN);
+				}
+
 				switch (field("action"))
 				{
 					case "serverSettings": return new XElement(settings);
@@ -141,7 +158,7 @@ namespace BradarexServer
 			return new XElement("calendar",
 				new XAttribute("level", level),
 				tests.Elements("test")
-					.Where(x => (string)x.Attribute("level") == level && string.CompareOrdinal((string)x.Attribute("date"), today) <= 0)
+					.Where(x => (string)x.Attribute("level") == level && string.CompareOrdinal((string)x.Attribute("date"), today) <= 0 && isOut(x))
 					.Select(x => new XElement("testdate",
 						new XAttribute("date", (string)x.Attribute("date")),
 						new XAttribute("done", done(account, level, (string)x.Attribute("date")) != null ? "1" : "0"))));
@@ -351,8 +368,16 @@ namespace BradarexServer
 		/// </summary>
 		private XElement findTest()
 		{
-			return tests.Elements("test").FirstOrDefault(x => (string)x.Attribute("level") == field("level") && (string)x.Attribute("date") == field("date"))
+			return tests.Elements("test").FirstOrDefault(x => (string)x.Attribute("level") == field("level") && (string)x.Attribute("date") == field("date") && isOut(x))
 				?? throw new Failure(ERROR_NO_TEST, field("date"));
+		}
+
+		/// <summary>
+		/// A test with a delay comes out that many seconds after the server started.
+		/// </summary>
+		private bool isOut(XElement test)
+		{
+			return test.Attribute("delay") == null || (DateTime.Now - started).TotalSeconds >= (int)test.Attribute("delay");
 		}
 
 		/// <summary>

@@ -26,6 +26,10 @@ namespace CalroLio.Bradarex.Library.Models
 
         public bool NotificationSound { get; set; }
 
+        public bool NotificationVibration { get; set; }
+
+        public bool NotificationLight { get; set; }
+
         public DateTime LastLogin { get; set; }
     }
 }

@@ -159,8 +159,8 @@ namespace CalroLio.Bradarex.Library.ViewModels {
 
 			if (menuItem.Model.IsNavigationItem) {
 				// Tapping the current navigation item does nothing beyond the event and menu
-				// visibility.
-				if (menuItem != CurrentNavigationItem) {
+				// visibility, unless a page (settings, about) is shown on top of it.
+				if (menuItem != CurrentNavigationItem || (BradarexApp.Me.MainPage as MasterDetailPage)?.Detail.Navigation.NavigationStack.Count > 1) {
 					CurrentNavigationItem = menuItem;
 
 					// Actions are chosen by comparing against localized titles, so titles must
@@ -220,13 +220,15 @@ namespace CalroLio.Bradarex.Library.ViewModels {
 		}
 
 		private async Task userChanged(object sender, UserChangedEventArgs e) {
-			// A null user clears the header fields; Level is left as it was.
+			// A null user clears the header fields.
 			if(e.User != null) {
 				Username = e.User.Nickname;
 				EmailAddress = e.User.EmailAddress;
+				Level = e.User.Level.ToString();
 			} else {
 				Username = null;
 				EmailAddress = null;
+				Level = null;
 			}
 		}
 		private async Task nicknameChanged(object sender, NicknameChangedEventArgs e) {

@@ -74,7 +74,7 @@ namespace CalroLio.Bradarex.Library.ViewModels
             }
             set
             {
-                changeSetting(nameof(ReceiveEmails), Strings.loading_changeemail,
+                changeSetting(nameof(ReceiveEmails), ReceiveEmails, value, Strings.loading_changeemail,
                     () => BradarexApp.Me.Server.EnableOrDisableEmails(value, CancellationToken.None),
                     () => BradarexApp.Me.Database.UpdateUser(x => x.ReceiveEmails = value));
             }
@@ -88,7 +88,7 @@ namespace CalroLio.Bradarex.Library.ViewModels
             }
             set
             {
-                changeSetting(nameof(ReceiveNotifications), Strings.loading_general,
+                changeSetting(nameof(ReceiveNotifications), ReceiveNotifications, value, Strings.loading_general,
                     () => BradarexApp.Me.Server.EnableOrDisableNotifications(value, CancellationToken.None),
                     () => BradarexApp.Me.Database.UpdateUser(x => x.ReceiveNotifications = value));
             }
@@ -102,45 +102,43 @@ namespace CalroLio.Bradarex.Library.ViewModels
             }
             set
             {
-                changeSetting(nameof(NotificationSound), Strings.loading_general,
+                changeSetting(nameof(NotificationSound), NotificationSound, value, Strings.loading_general,
                     () => BradarexApp.Me.Server.ChangeNotificationSoundSetting(value, CancellationToken.None),
                     () => BradarexApp.Me.Database.UpdateUser(x => x.NotificationSound = value));
             }
         }
 
         /// <summary>
-        /// The user keeps no vibration setting, so it is only known after it was changed here.
+        /// The login answer has no vibration setting, so it is only known after it was changed here.
         /// </summary>
-        private bool notificationVibration;
         public bool NotificationVibration
         {
             get
             {
-                return notificationVibration;
+                return user != null && user.NotificationVibration;
             }
             set
             {
-                changeSetting(nameof(NotificationVibration), Strings.loading_general,
+                changeSetting(nameof(NotificationVibration), NotificationVibration, value, Strings.loading_general,
                     () => BradarexApp.Me.Server.ChangeNotificationVibrationSetting(value, CancellationToken.None),
-                    async () => notificationVibration = value);
+                    () => BradarexApp.Me.Database.UpdateUser(x => x.NotificationVibration = value));
             }
         }
 
         /// <summary>
-        /// The user keeps no light setting, so it is only known after it was changed here.
+        /// The login answer has no light setting, so it is only known after it was changed here.
         /// </summary>
-        private bool notificationLight;
         public bool NotificationLight
         {
             get
             {
-                return notificationLight;
+                return user != null && user.NotificationLight;
             }
             set
             {
-                changeSetting(nameof(NotificationLight), Strings.loading_general,
+                changeSetting(nameof(NotificationLight), NotificationLight, value, Strings.loading_general,
                     () => BradarexApp.Me.Server.ChangeNotificationLightSetting(value, CancellationToken.None),
-                    async () => notificationLight = value);
+                    () => BradarexApp.Me.Database.UpdateUser(x => x.NotificationLight = value));
             }
         }
         #endregion
@@ -214,7 +212,7 @@ namespace CalroLio.Bradarex.Library.ViewModels
         private async Task userChanged(object sender, UserChangedEventArgs e)
         {
             user = e.User;
-            NotifyPropertyChanged(nameof(Nickname), nameof(EmailAddress), nameof(Level), nameof(ReceiveEmails), nameof(ReceiveNotifications), nameof(NotificationSound));
+            NotifyPropertyChanged(nameof(Nickname), nameof(EmailAddress), nameof(Level), nameof(ReceiveEmails), nameof(ReceiveNotifications), nameof(NotificationSound), nameof(NotificationVibration), nameof(NotificationLight));
         }
 
         /// <summary>
@@ -259,11 +257,17 @@ namespace CalroLio.Bradarex.Library.ViewModels
         }
 
         /// <summary>
-        /// Sends a changed setting to the server. On failure the property is raised again, so the
-        /// switch returns to the kept value.
+        /// Sends a changed setting to the server. A switch also writes back the value it was just
+        /// given, which is no change. On failure the property is raised again, so the switch
+        /// returns to the kept value.
         /// </summary>
-        private async void changeSetting(string property, string loadingText, Func<Task<MessageResponse>> serverRequest, Func<Task> onSuccess)
+        private async void changeSetting(string property, bool oldValue, bool newValue, string loadingText, Func<Task<MessageResponse>> serverRequest, Func<Task> onSuccess)
         {
+            if (newValue == oldValue)
+            {
+                return;
+            }
+
             await RequestWithPopup<MessageResponse, Models.Messages.Message>(loadingText, serverRequest,
                 async message =>
                 {
@@ -306,6 +310,7 @@ namespace CalroLio.Bradarex.Library.ViewModels
                         Message = message.Text,
                         Cancel = Strings.button_ok
                     });
+                    await BradarexApp.Me.ShowCalendarPage();
                 },
                 ShowError);
         }
@@ -335,18 +340,22 @@ namespace CalroLio.Bradarex.Library.ViewModels
         }
 
         /// <summary>
-        /// All tips and removable dialogs show again.
+        /// Asks first; then all tips and removable dialogs show again.
         /// </summary>
         private async Task resetTutorials()
         {
-            Model.ResetRemovableDialogs();
-
-            await AsyncEvent<PopupEvent, PopupEventArgs, bool>.Fire(this, new PopupEventArgs
+            bool reset = await AsyncEvent<PopupEvent, PopupEventArgs, bool>.Fire(this, new PopupEventArgs
             {
                 Title = Strings.dialog_reset_tutorials_title,
                 Message = Strings.dialog_reset_tutorials_content,
-                Cancel = Strings.button_ok
+                Accept = Strings.button_yes,
+                Cancel = Strings.button_no
             });
+
+            if (reset)
+            {
+                Model.ResetRemovableDialogs();
+            }
         }
         #endregion
     }

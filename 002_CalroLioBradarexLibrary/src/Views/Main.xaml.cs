@@ -1,5 +1,6 @@
 using CalroLio.Bradarex.Library.Events;
 using CalroLio.Bradarex.Library.Interfaces;
+using CalroLio.Bradarex.Library.Resources;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -81,7 +82,7 @@ namespace CalroLio.Bradarex.Library.Views
         private async Task<bool> ShowPopup(object sender, PopupEventArgs args)
         {
             // True when the user taps Accept, false for Cancel.
-            return await DisplayAlert(args.Title, args.Message, args.Accept, args.Cancel);
+            return await DisplayAlert(args.Title, args.Message, args.Accept, args.Cancel ?? Strings.button_ok);
         }
 
         private async Task<string> ShowActionSheet(object sender, ActionSheetEventArgs args)

@@ -23,6 +23,12 @@ namespace CalroLio.Bradarex.Library.Net.Responses
 
 			try
 			{
+				// A message or a grading has no attribute that an error lacks, so the root's name marks an error.
+				if (document.Root.Name == BradarexXml.Error)
+				{
+					throw new System.FormatException();
+				}
+
 				response.Model = response.Parse(document.Root);
 			}
 			catch
