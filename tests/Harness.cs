@@ -8,6 +8,10 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using Xunit;
+
+// Each phone run starts two processes; one at a time keeps the phone's idle checks honest on a small machine.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Bradarex.Tests
 {

@@ -1,5 +1,9 @@
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
+using CalroLio.Bradarex.Library.Events;
+using CalroLio.Bradarex.Library.Models;
+using CalroLio.Bradarex.Library.Resources;
 using Xunit;
 
 namespace Bradarex.Tests
@@ -10,13 +14,8 @@ namespace Bradarex.Tests
     public class MenuSettingsTests
     {
         /// <summary>
-        /// Logging in on a fresh phone, past the notification permission (allowed) and the calendar's tips.
+        /// Logging in on a fresh phone, answering the notification permission and past the calendar's tips.
         /// </summary>
-        private static string[] loggedIn(params string[] commands)
-        {
-            return loggedIn("Allow", commands);
-        }
-
         private static string[] loggedIn(string permission, params string[] commands)
         {
             return ["type entry_email demo@example.com", "type entry_password demo", "tap button_login", "answer " + permission, "swipe 3", "tap OK", .. commands];
@@ -47,7 +46,7 @@ namespace Bradarex.Tests
             using var phone = new Phone();
             using (var website = new Website())
             {
-                string screen = phone.Run(website, loggedIn("menu", "tap About", "menu", "tap Calendar", "menu", "tap Score"));
+                string screen = phone.Run(website, loggedIn("Allow", "menu", "tap About", "menu", "tap Calendar", "menu", "tap Score"));
                 Assert.Contains("  Label \"Demo\"\n  Label \"demo@example.com\"\n  Label \"Level 1\"\n  StackLayout \"Calendar\" [tap] bold\n", screen);
                 Assert.Contains("> tap Calendar\n=== Level A1 (Calendar) ===", screen);
                 Assert.Contains("> tap Score\n[browser] " + website.Host + "?pag=69&appversion=1.0&appos=Android%20-%2013&user=1&key=", screen);
@@ -87,7 +86,7 @@ namespace Bradarex.Tests
         {
             using var website = new Website();
             using var phone = new Phone();
-            string screen = phone.Run(website, loggedIn("menu", "tap Settings",
+            string screen = phone.Run(website, loggedIn("Allow", "menu", "tap Settings",
                 "tap Nickname", "type Nickname Paco", "tap SAVE",
                 "tap Password", "type Current password demo", "type New password nuevo", "type Repeat new password nuevo", "tap SAVE", "answer OK",
                 "tap Level", "answer Level A2", "answer OK", "menu"));
@@ -106,7 +105,7 @@ namespace Bradarex.Tests
         {
             using var website = new Website();
             using var phone = new Phone();
-            string screen = phone.Run(website, loggedIn("menu", "tap Settings", "toggle Go to latest test",
+            string screen = phone.Run(website, loggedIn("Allow", "menu", "tap Settings", "toggle Go to latest test",
                 "tap Calendar order", "answer Weeks ascending, days ascending", "back"));
             Assert.Equal("on", switchAfter(screen, "Open the latest test when the app starts."));
             Assert.Contains("Label \"Weeks ascending, days ascending\"", screen);
@@ -124,7 +123,8 @@ namespace Bradarex.Tests
             string screen = phone.Run(website, loggedIn("Don't allow", "menu", "tap Settings",
                 "toggle E-mail", "toggle Notifications", "toggle Notifications", "answer Allow", "toggle Vibration", "answer OK"));
             Assert.Equal("off", switchAfter(screen, "Receive messages by e-mail."));
-            Assert.Contains("> toggle Notifications\n[permission] Allow Spaans to send you notifications?", screen);
+            // At login the permission was not allowed, so turning notifications on asks again.
+            Assert.Contains("[permission] Allow Spaans to send you notifications?\n  [Allow] [Don't allow]\n> answer Allow", screen);
             Assert.Contains("[alert] Error\n  An error occurred (error 1).\n  [OK]\n> answer OK", screen);
             Assert.Equal("off", switchAfter(screen, "Vibrate for a notification."));
         }
@@ -134,13 +134,43 @@ namespace Bradarex.Tests
         {
             using var website = new Website();
             using var phone = new Phone();
-            string screen = phone.Run(website, loggedIn("menu", "tap Settings", "tap Reset tips", "answer Yes", "tap Stop account"));
+            string screen = phone.Run(website, loggedIn("Allow", "menu", "tap Settings", "tap Reset tips", "answer Yes", "tap Stop account"));
             Assert.Contains("[alert] Reset tips\n  All tips and dialogs will be shown again.\n  [Yes] [No]", screen);
             Assert.Contains("[browser] " + website.Host + "/unsubscribe.php?appversion=1.0&appos=Android%20-%2013&user=1&key=", screen);
 
             // The tips show again on the next start.
             screen = phone.Run(website);
             Assert.Contains("=== popup Tutorial ===", screen);
+        }
+    }
+
+    [Collection("Library")]
+    public class MenuLibraryTests
+    {
+        /// <summary>
+        /// The server settings come at each login; the site can gain or lose its groups between two.
+        /// </summary>
+        [Fact]
+        public async Task TheGroupsItemComesAndGoesWithTheServerSettings()
+        {
+            _ = LibraryApp.Me;
+            var model = new Menu();
+            model.Add(new MenuItem(Strings.menu_calendar, true, true, "CalroLio.Bradarex.Library.Resources.Images.icon_calendar.png"),
+                new MenuItem(Strings.menu_score, true, false, "CalroLio.Bradarex.Library.Resources.Images.icon_score.png"));
+            var menu = new CalroLio.Bradarex.Library.ViewModels.Menu();
+            await menu.SetModel(model);
+            try
+            {
+                await ServerSettingsReceivedEvent.Fire(this, new ServerSettingsReceivedEventArgs { NewSettings = new ServerSettings { HasGroups = true } });
+                Assert.Equal(new[] { Strings.menu_groups, Strings.menu_score }, menu.MenuItems.Select(x => x.Title));
+
+                await ServerSettingsReceivedEvent.Fire(this, new ServerSettingsReceivedEventArgs { NewSettings = new ServerSettings { HasGroups = false } });
+                Assert.Equal(new[] { Strings.menu_score }, menu.MenuItems.Select(x => x.Title));
+            }
+            finally
+            {
+                menu.SetEvents(false);
+            }
         }
     }
 }
