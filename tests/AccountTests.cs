@@ -1,7 +1,4 @@
-using System.Diagnostics;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading.Tasks;
 using CalroLio.Bradarex.Library;
 using CalroLio.Bradarex.Library.Models;
@@ -26,28 +23,6 @@ namespace Bradarex.Tests
             return last ? screens.Last() : screens.First();
         }
 
-        /// <summary>
-        /// Runs the app against a website that takes each request and never answers, so a login keeps running.
-        /// </summary>
-        static string runWithSilentWebsite(Phone phone, params string[] commands)
-        {
-            var silent = new TcpListener(IPAddress.Loopback, 0);
-            silent.Start();
-            try
-            {
-                using Process process = Harness.Start("AndroidDevice", "--storage " + phone.Storage, "http://" + silent.LocalEndpoint);
-                process.StandardInput.Write(string.Join("\n", commands) + "\n");
-                process.StandardInput.Close();
-                string output = process.StandardOutput.ReadToEnd();
-                process.WaitForExit();
-                return output;
-            }
-            finally
-            {
-                silent.Stop();
-            }
-        }
-
         [Fact]
         public void LoggingInShowsTheCalendarAndTheAccountInTheMenu()
         {
@@ -67,13 +42,14 @@ namespace Bradarex.Tests
         [Fact]
         public void TheStoredAccountLogsInByItselfUnlessAMenuItemIsTappedMeanwhile()
         {
-            using var website = new Website();
+            // The website answers serverSettings at once and login five seconds late, so the menu tap cancels the login request itself.
+            using var website = new Website("--slow login");
             using var phone = new Phone();
-            phone.Run(website, login);
+            phone.Run(website, [.. login.Take(3), "wait 5500", .. login.Skip(3)]);
 
-            Assert.Contains("=== Level A1 (Calendar) ===", phone.Run(website));
+            Assert.Contains("=== Level A1 (Calendar) ===", phone.Run(website, "wait 5500"));
 
-            string output = runWithSilentWebsite(phone, "menu", "tap About", "back");
+            string output = phone.Run(website, "wait 500", "menu", "tap About", "wait 5500", "back");
             Assert.Contains("ActivityIndicator activity_indicator running", output.Substring(0, output.IndexOf("> menu")));
             Assert.Contains("OGEntry entry_email \"demo@example.com\"", after(output, "back"));
         }

@@ -149,6 +149,7 @@ namespace CalroLio.Bradarex.Library.ViewModels {
 						success = await login(cancelLogin.Token);
 					}
 				} catch (OperationCanceledException) {
+					success = false;
 				} finally {
 					// Cleared in every case so later menu taps fall through to the not-started
 					// branch.
