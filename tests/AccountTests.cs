@@ -126,6 +126,10 @@ namespace Bradarex.Tests
             ServerSettings stored = await new Database().GetServerSettings();
 
             Assert.Equal("1 A1 Niveau 1 Beginners, 2 A2 Niveau 2 Gevorderd", string.Join(", ", stored.Levels.OrderBy(x => x.Number).Select(x => $"{x.Number} {x.ShortName} {x.MediumName} {x.LongName}")));
+
+            // Settings that come later with fewer levels keep only those.
+            await app.StoreServerSettings(Response<ServerSettings>.Parse<ServerSettingsResponse>("<settings hasGroups=\"0\"><level id=\"2\" shortName=\"A2\" mediumName=\"Niveau 2\" longName=\"Gevorderd\"/></settings>").Model);
+            Assert.Equal(new[] { 2 }, (await new Database().GetServerSettings()).Levels.Select(x => x.Number));
         }
     }
 }

@@ -110,10 +110,12 @@ namespace Bradarex.Tests
         {
             using var website = new Website();
             using var phone = new Phone();
-            string output = phone.Run(website, loggedIn(["tap image", .. takeToday("hablo", 2, 1), "tap image"]));
+            string output = phone.Run(website, loggedIn(["tap image", .. takeToday("hablo", 2, 1), "tap image", "menu", "tap About", "back", "tap image"]));
             const string tapped = "[browser] https://www.example.com/spaans-cursus\n[analytics] Tapped Banner {Site=https://www.example.com/spaans-cursus}\n";
             Assert.StartsWith("tap image\n" + tapped + "=== Level A1 (Calendar) ===", after(output, "tap image"));
             Assert.StartsWith("tap image\n" + tapped + "=== Result (Result) ===", after(output, "tap image", 2));
+            // Back on the result, the banner slides in again and can be seen.
+            Assert.StartsWith("tap image\n" + tapped + "=== Result (Result) ===", after(output, "tap image", 3));
             Assert.Equal(4, count(website.Log, "banner"));
         }
 
@@ -228,9 +230,18 @@ namespace Bradarex.Tests
         /// </summary>
         private static async Task<string> columns(Week model)
         {
+            return shown(new CalroLio.Bradarex.Library.Views.Week { BindingContext = await viewModelOf(model) });
+        }
+
+        private static async Task<CalroLio.Bradarex.Library.ViewModels.Week> viewModelOf(Week model)
+        {
             var viewModel = new CalroLio.Bradarex.Library.ViewModels.Week();
             await viewModel.SetModel(model);
-            var week = new CalroLio.Bradarex.Library.Views.Week { BindingContext = viewModel };
+            return viewModel;
+        }
+
+        private static string shown(CalroLio.Bradarex.Library.Views.Week week)
+        {
             var grid = (Grid)week.Content;
             return grid.ColumnDefinitions.Count + ": " + string.Join(",", grid.Children.Select(x => ((CalroLio.Bradarex.Library.ViewModels.Day)x.BindingContext).Model.Date.Day))
                 + " in " + string.Join(",", grid.Children.Select(Grid.GetColumn));
@@ -251,6 +262,19 @@ namespace Bradarex.Tests
             Assert.Equal("3: 4,7 in 1,2", await columns(week));
             app.AppSettings.CalendarOrder = CalendarOrder.WeeksAscending_DaysDescending;
             Assert.Equal("3: 7,4 in 0,1", await columns(week));
+
+            // The same view given another week, then another context and no days, shows only what it has now.
+            var earlier = new Week { Number = 48 };
+            earlier.Tests.Add(calendar.Tests.Single(x => x.Date.Day == 25));
+            var view = new CalroLio.Bradarex.Library.Views.Week { BindingContext = await viewModelOf(week) };
+            int contextChanges = 0;
+            view.BindingContextChanged += (sender, args) => contextChanges++;
+            view.BindingContext = await viewModelOf(earlier);
+            Assert.Equal("3: 25 in 2", shown(view));
+            view.BindingContext = null;
+            Assert.Equal(2, contextChanges);
+            view.Days = null;
+            Assert.Equal("3:  in ", shown(view));
         }
 
         [Fact]

@@ -134,8 +134,9 @@ namespace CalroLio.Bradarex.Library
         public async Task SetServerSettings(ServerSettings model)
         {
             // The settings row and each level are saved as separate rows, and a row with the same
-            // primary key is replaced.
+            // primary key is replaced. Levels of an earlier save are removed first.
             await Save(model);
+            await database.DeleteAllAsync<LevelDescription>();
             foreach (var x in model.Levels)
             {
                 await Save(x);

@@ -20,6 +20,7 @@ namespace Bradarex.Tests
         private static async Task<string> render(Calendar model)
         {
             var calendar = new CalroLio.Bradarex.Library.ViewModels.Calendar();
+            calendar.CalendarDownloaded += delegate { };
             var rendered = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
             Func<object, CalendarEventArgs, Task> done = (sender, args) =>
             {
@@ -61,6 +62,16 @@ namespace Bradarex.Tests
             Assert.Equal("1:1,5 | 1:30 49:2,6 | 48:25,27", await render(model));
             app.AppSettings.CalendarOrder = CalendarOrder.WeeksDescending_DaysDescending;
             Assert.Equal("1:5,1 | 1:30 49:6,2 | 48:27,25", await render(model));
+        }
+
+        [Fact]
+        public async Task ACalendarWithoutTestsIsDownloadedOnceAndShownEmpty()
+        {
+            _ = LibraryApp.Me;
+            using var website = new Responder("<calendar level=\"4\"/>");
+
+            Assert.Equal("", await render(new Calendar { Level = 4 }));
+            Assert.Single(website.Requests, x => x.Contains("action=calendar"));
         }
 
         [Fact]

@@ -1,7 +1,10 @@
 // Test helper: starts the app in this process (as the phone's activity does, without a screen) for the tests that
 // call the library's own code.
 using System;
+using System.Collections.Concurrent;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Threading.Tasks;
 using CalroLio.Bradarex.Library;
@@ -43,6 +46,54 @@ namespace Bradarex.Tests
                     return app;
                 }
             }
+        }
+    }
+
+    /// <summary>
+    /// A website on this machine that the app's requests go to until it is disposed: it answers each request with the
+    /// given XML, or never when that is null, and keeps the request bodies.
+    /// </summary>
+    internal sealed class Responder : IDisposable
+    {
+        private static readonly FieldInfo serverField = typeof(BradarexApp).GetField("server", BindingFlags.NonPublic | BindingFlags.Instance);
+        private readonly HttpListener listener = new HttpListener();
+        private readonly object previousServer;
+
+        internal ConcurrentQueue<string> Requests { get; } = new ConcurrentQueue<string>();
+
+        internal Responder(string xml)
+        {
+            var free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            string host = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            listener.Prefixes.Add(host + "/");
+            listener.Start();
+            _ = answer(xml);
+
+            previousServer = serverField.GetValue(LibraryApp.Me);
+            serverField.SetValue(LibraryApp.Me, new CalroLio.Bradarex.Library.Net.Server(host, "1.0.0"));
+        }
+
+        private async Task answer(string xml)
+        {
+            while (listener.IsListening)
+            {
+                HttpListenerContext context = await listener.GetContextAsync();
+                Requests.Enqueue(await new StreamReader(context.Request.InputStream).ReadToEndAsync());
+                if (xml != null)
+                {
+                    context.Response.ContentType = "text/xml; charset=utf-8";
+                    await context.Response.OutputStream.WriteAsync(System.Text.Encoding.UTF8.GetBytes(xml));
+                    context.Response.Close();
+                }
+            }
+        }
+
+        public void Dispose()
+        {
+            serverField.SetValue(LibraryApp.Me, previousServer);
+            listener.Close();
         }
     }
 

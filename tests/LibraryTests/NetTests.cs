@@ -76,6 +76,20 @@ namespace Bradarex.Tests
             Assert.False(string.IsNullOrEmpty(Strings.error_2));
         }
 
+        /// <summary>
+        /// The login passes a token it can cancel; a website that does not answer within the 30 seconds is still an error.
+        /// </summary>
+        [Fact]
+        public async Task ARequestWithATokenThatTimesOutEndsInAnError()
+        {
+            using var website = new Responder(null);
+
+            var response = await LibraryApp.Me.Server.GetServerSettings(new System.Threading.CancellationTokenSource().Token);
+
+            Assert.Equal(Error.Unknown().MessageID, response.Error?.MessageID);
+            Assert.Single(website.Requests);
+        }
+
         [Fact]
         public async Task LoginPostsEmailPasswordHashAndDevice()
         {

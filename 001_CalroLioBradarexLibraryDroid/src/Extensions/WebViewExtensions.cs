@@ -35,12 +35,13 @@ namespace CalroLio.Bradarex.Library.Droid.Extensions
                 {
                 webview.EvaluateJavascript(script, new EvaluateJavascriptCallback((string map) =>
                 {
-                    // Any exception is swallowed, and in that case this task never completes.
                     comp.SetResult(map);
                 }));
                 }
-                catch(System.Exception)
+                catch(System.Exception e)
                 {
+                    // A failing native call fails the task, so awaiting callers do not wait forever.
+                    comp.SetException(e);
                 }
             });
 

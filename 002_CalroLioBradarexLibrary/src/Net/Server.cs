@@ -170,12 +170,12 @@ namespace CalroLio.Bradarex.Library.Net
 			return await this.Execute<TRequestType, MessageResponse, Models.Messages.Message>(request, token);
 		}
 
-		internal async void LoginForNotifications(CancellationToken token = default)
+		internal async Task LoginForNotifications(CancellationToken token = default)
 		{
 			await SendNotificationRelatedRequest<LoginForNotificationsRequest>(token, true, true);
 		}
 
-		internal async void LogoutForNotifications(CancellationToken token = default)
+		internal async Task LogoutForNotifications(CancellationToken token = default)
 		{
 			var response = await SendNotificationRelatedRequest<LogoutForNotificationsRequest>(token, false, false);
 		}
@@ -257,7 +257,7 @@ namespace CalroLio.Bradarex.Library.Net
 			}
 			catch (OperationCanceledException)
 			{
-				if (token != CancellationToken.None)
+				if (token.IsCancellationRequested)
 					throw;
 
 				var unknown = new TResponse();

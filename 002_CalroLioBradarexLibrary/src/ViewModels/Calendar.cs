@@ -219,9 +219,9 @@ namespace CalroLio.Bradarex.Library.ViewModels
             // shows no notice.
             ShowNoTestMessage = Model.HasTests && !Model.IsThereATestToday();
 
-            // An empty model triggers a download, whose result comes back through SetModel and
-            // lands in the other branch.
-            if (!Model.HasTests)
+            // An empty model triggers a download, whose result comes back through SetModel while
+            // the download is still busy, so it lands in the other branch even when it is empty.
+            if (!Model.HasTests && !IsBusy)
                 DownloadAsync();
             else
                 RefreshLayoutAsync();

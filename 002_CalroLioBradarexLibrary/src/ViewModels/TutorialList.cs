@@ -88,6 +88,7 @@ namespace CalroLio.Bradarex.Library.ViewModels
         {
             await base.ModelChanged();
             await this.FillObservableCollection(Tutorials, Model.Tutorials);
+            NotifyPropertyChanged(nameof(HasMultipleScreens));
             for (int i = 0; i < Tutorials.Count; i++)
             {
                 Tutorials[i].Title = string.Format(Strings.tutorial_title, i + 1, Tutorials.Count);

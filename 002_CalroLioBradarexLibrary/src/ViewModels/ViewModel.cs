@@ -240,9 +240,10 @@ namespace CalroLio.Bradarex.Library.ViewModels
             where TResponse : Net.Responses.Response<TResponseModel>
             where TResponseModel : Models.Model, new()
         {
+            LoadingPopup popup = null;
             await Execute(async () =>
             {
-                var popup = await BradarexApp.Me.ShowLoadingPopup(loadingText);
+                popup = await BradarexApp.Me.ShowLoadingPopup(loadingText);
 
                 var response = await serverRequest.Invoke();
 
@@ -251,6 +252,7 @@ namespace CalroLio.Bradarex.Library.ViewModels
                 if (response.HasError)
                 {
                     await popup.Close();
+                    popup = null;
                     await onFailed.Invoke(response.Error);
                 }
                 else
@@ -259,6 +261,13 @@ namespace CalroLio.Bradarex.Library.ViewModels
                     await onSuccess.Invoke(response.Model);
                     await popup.Close();
                 }
+            }, async ex =>
+            {
+                // A request or handler that throws still closes the loading popup before the
+                // error shows.
+                if (popup != null)
+                    await popup.Close();
+                await ShowError(Models.Messages.Error.Unknown());
             });
         }
 
@@ -361,6 +370,10 @@ namespace CalroLio.Bradarex.Library.ViewModels
                 if (onException != null)
                 {
                     await onException.Invoke(ex);
+                }
+                else
+                {
+                    await ShowError(Models.Messages.Error.Unknown());
                 }
             }
             finally

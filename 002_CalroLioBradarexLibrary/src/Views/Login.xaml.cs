@@ -45,11 +45,10 @@ namespace CalroLio.Bradarex.Library.Views
 			// auto-login request to the first appearance only.
 			if (!autoLoginRequested)
 			{
+				// Set before the fade, so a re-appearance during it starts no second fade and request.
+				autoLoginRequested = true;
 				await fadeInLogoAndText();
 				AsyncEvent<AutoLoginRequestedEvent, AutoLoginRequestedEventArgs>.FireAndForget(this, new AutoLoginRequestedEventArgs());
-				// Set only after the fade completes, so an earlier re-appearance during that time
-				// starts a second fade and request.
-				autoLoginRequested = true;
 			}
 		}
 

@@ -70,18 +70,19 @@ namespace CalroLio.Bradarex.Library.Views
         protected virtual async void AnimateBanner()
         {
             // A banner still showing is faded out and hidden first, so a repeat trigger restarts
-            // the slide from below.
+            // the slide from below, opaque again.
             if( Banner.IsVisible )
             {
                 await Banner.FadeToOptionally( 0, 500 );
                 Banner.IsVisible = false;
+                Banner.Opacity = 1;
             }
 
-            // Drops the banner one height below its place at once, so the 500 ms slide back to X,
-            // Y reads as rising into view.
-            await Banner.TranslateToOptionally( Banner.X, Banner.Y + Banner.HeightRequest, 0 );
+            // Drops the banner one height below its place at once, so the 500 ms slide back to its
+            // place reads as rising into view.
+            await Banner.TranslateToOptionally( 0, Banner.HeightRequest, 0 );
             Banner.IsVisible = true;
-            await Banner.TranslateToOptionally( Banner.X, Banner.Y, 500, Easing.SinIn );
+            await Banner.TranslateToOptionally( 0, 0, 500, Easing.SinIn );
         }
 
         public IViewModel ViewModel

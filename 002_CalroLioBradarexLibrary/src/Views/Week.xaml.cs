@@ -35,6 +35,8 @@ namespace CalroLio.Bradarex.Library.Views
 
         protected override void OnBindingContextChanged()
         {
+            base.OnBindingContextChanged();
+
             ViewModels.Week model = BindingContext as ViewModels.Week;
 
             if( model == null )
@@ -43,8 +45,6 @@ namespace CalroLio.Bradarex.Library.Views
             // Days follows the view model only when the context is a ViewModels.Week; any other
             // context leaves the previous binding in place.
             SetBinding( DaysProperty, new Binding( "Days", BindingMode.OneWay, source: model ) );
-
-            base.OnBindingContextChanged();
         }
         #endregion
 
@@ -71,8 +71,11 @@ namespace CalroLio.Bradarex.Library.Views
 
             List<int> weekdays = Library.Models.Calendar.WeekdaysWithTest;
 
-            // The grid's children are never cleared here, so each new Days value adds its views on
-            // top of those already shown.
+            // The views of the previous Days go first; a null Days leaves the grid empty.
+            control.main.Children.Clear();
+            if( control.Days == null )
+                return;
+
             foreach( ViewModels.Day day in control.Days )
             {
                 Day dayView = new Day();
