@@ -41,10 +41,7 @@ namespace Bradarex.Tests
         /// </summary>
         public Website(string arguments = null)
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            int port = Harness.FreePort();
             Host = "http://127.0.0.1:" + port;
             process = Harness.Start("BradarexServer", "--port " + port + (arguments == null ? "" : " " + arguments));
             process.ErrorDataReceived += (s, e) =>
@@ -110,6 +107,18 @@ namespace Bradarex.Tests
 
     internal static class Harness
     {
+        /// <summary>
+        /// A port on this machine that nothing listens on now.
+        /// </summary>
+        internal static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
         internal static Process Start(string project, string arguments, string host = null)
         {
             string root = AppContext.BaseDirectory;

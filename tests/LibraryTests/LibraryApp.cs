@@ -4,7 +4,6 @@ using System;
 using System.Collections.Concurrent;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Threading.Tasks;
 using CalroLio.Bradarex.Library;
@@ -63,10 +62,7 @@ namespace Bradarex.Tests
 
         internal Responder(string xml)
         {
-            var free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            string host = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
+            string host = "http://127.0.0.1:" + Harness.FreePort();
             listener.Prefixes.Add(host + "/");
             listener.Start();
             _ = answer(xml);
