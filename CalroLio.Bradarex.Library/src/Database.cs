@@ -77,12 +77,12 @@ namespace CalroLio.Bradarex.Library
         /// <returns>The currently logged in user.</returns>
         public async Task<User> GetUser()
         {
-            var jsonString = await SecureStorage.GetAsync(CredentialKey);
+            var xmlString = await SecureStorage.GetAsync(CredentialKey);
             // A missing or blank stored value means no user is signed in.
-            if (string.IsNullOrWhiteSpace(jsonString))
+            if (string.IsNullOrWhiteSpace(xmlString))
                 return null;
 
-            return Serialization.Deserialize<User>(jsonString);
+            return Serialization.Deserialize<User>(xmlString);
         }
 
 
@@ -99,8 +99,8 @@ namespace CalroLio.Bradarex.Library
                 return;
             }
 
-            var jsonString = Serialization.SerializeToString(user);
-            await SecureStorage.SetAsync(CredentialKey, jsonString);
+            var xmlString = Serialization.SerializeToString(user);
+            await SecureStorage.SetAsync(CredentialKey, xmlString);
             // Requests take their user id from here, so it changes only after the credentials are
             // stored.
             RequestWithUserID.UserID = user.UserID;

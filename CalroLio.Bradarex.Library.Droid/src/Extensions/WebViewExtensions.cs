@@ -33,9 +33,9 @@ namespace CalroLio.Bradarex.Library.Droid.Extensions
             {
                 try
                 {
-                webview.EvaluateJavascript(script, new EvaluateJavascriptCallback((string map) =>
+                webview.EvaluateJavascript(script, new EvaluateJavascriptCallback((string result) =>
                 {
-                    comp.SetResult(map);
+                    comp.SetResult(result);
                 }));
                 }
                 catch(System.Exception e)

@@ -103,8 +103,8 @@ namespace CalroLio.Bradarex.Library.ViewModels
             {
                 // The day number is mapped back to a DayOfWeek so the culture can supply the
                 // localized day name.
-                var greekDay = DateTimeExtensions.GetDayOfWeekFromNumber(DateTime.Now.GetDayOfWeekNumber());
-                var day = CultureInfo.CurrentCulture.DateTimeFormat.GetDayName(greekDay);
+                var dayOfWeek = DateTimeExtensions.GetDayOfWeekFromNumber(DateTime.Now.GetDayOfWeekNumber());
+                var day = CultureInfo.CurrentCulture.DateTimeFormat.GetDayName(dayOfWeek);
 
                 return String.Format(Strings.no_test_message, day);
             }

@@ -210,12 +210,12 @@ namespace CalroLio.Bradarex.Library.ViewModels
 
             string colorMain = colorToCssString(BradarexApp.Me.GetResource<Color>("colorMain"));
             double fontSizeNormal = BradarexApp.Me.GetResource<double>("fontSize_normal");
-            double fontSizeLarge = BradarexApp.Me.GetResource<double>("fontSize_xlarge");
+            double fontSizeXLarge = BradarexApp.Me.GetResource<double>("fontSize_xlarge");
 
             // Phones use a fixed side margin, larger screens a proportional one.
             string totalMargin = Device.Idiom == TargetIdiom.Phone ? "25px" : "10%";
 
-            string style = "<style>body, html, table { font-size: " + fontSizeNormal + "px; " + fontSpecifier + "color: black; } html, table { margin: 0; padding: 0; } body { margin: 0 " + totalMargin + " 0 " + totalMargin + "; padding: 0 0 25px 0; } html { -webkit-text-size-adjust: none; }h1 { font-weight: normal; font-size: " + fontSizeLarge + "px; color: " + colorMain + "} .textblock { padding-bottom: 10px; } table, tr, td { border: 0; padding: 0; } .option, .option_image { padding-top: 15px; padding-bottom: 15px; } .seealso, .seealso_image { padding-top: 10px; padding-bottom: 10px; } .option_image, .seealso_image { vertical-align: top; } .option_image img { width: 30px; height: 30px; margin-right: 15px; } .seealso_image img { width: 40px; height: 40px; margin-right: 10px; } input { width: 100%; height: 30px; padding: 5px; border: 1px solid " + colorMain + "; font-size: " + fontSizeNormal + "px; " + fontSpecifier + "} ";
+            string style = "<style>body, html, table { font-size: " + fontSizeNormal + "px; " + fontSpecifier + "color: black; } html, table { margin: 0; padding: 0; } body { margin: 0 " + totalMargin + " 0 " + totalMargin + "; padding: 0 0 25px 0; } html { -webkit-text-size-adjust: none; }h1 { font-weight: normal; font-size: " + fontSizeXLarge + "px; color: " + colorMain + "} .textblock { padding-bottom: 10px; } table, tr, td { border: 0; padding: 0; } .option, .option_image { padding-top: 15px; padding-bottom: 15px; } .seealso, .seealso_image { padding-top: 10px; padding-bottom: 10px; } .option_image, .seealso_image { vertical-align: top; } .option_image img { width: 30px; height: 30px; margin-right: 15px; } .seealso_image img { width: 40px; height: 40px; margin-right: 10px; } input { width: 100%; height: 30px; padding: 5px; border: 1px solid " + colorMain + "; font-size: " + fontSizeNormal + "px; " + fontSpecifier + "} ";
 
             if (Device.RuntimePlatform == Device.iOS)
             {

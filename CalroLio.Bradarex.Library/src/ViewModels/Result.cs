@@ -90,12 +90,12 @@ namespace CalroLio.Bradarex.Library.ViewModels
         private async Task _share()
         {
             // Picks the singular text when exactly one answer was correct.
-            string exactAnswer = (Model.CorrectCount == 1 ? Resources.Strings.share_text_1 : Resources.Strings.share_text_n);
+            string questionWord = (Model.CorrectCount == 1 ? Resources.Strings.share_text_1 : Resources.Strings.share_text_n);
 
             ShareTextRequest request = new ShareTextRequest
             {
                 Title = Resources.Strings.share_title,
-                Text = string.Format(Resources.Strings.share_text, Model.CorrectCount, exactAnswer, BradarexApp.Me.Title),
+                Text = string.Format(Resources.Strings.share_text, Model.CorrectCount, questionWord, BradarexApp.Me.Title),
                 Uri = string.Format("{0}{1}{2}", BradarexApp.Me.Server.Host, "/website/share.php?nr=", Model.CorrectCount)
             };
 

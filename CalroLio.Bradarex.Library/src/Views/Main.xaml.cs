@@ -25,12 +25,12 @@ namespace CalroLio.Bradarex.Library.Views
 
         private static void detailPageChanged(BindableObject bindable, object oldValue, object newValue)
         {
-            if (!(bindable is Main detailpage))
+            if (!(bindable is Main mainPage))
             {
                 return;
             }
 
-            detailpage.Detail = (Page)newValue;
+            mainPage.Detail = (Page)newValue;
         }
 
         public Page DetailPage
