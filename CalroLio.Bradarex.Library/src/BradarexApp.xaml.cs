@@ -80,7 +80,7 @@ namespace CalroLio.Bradarex.Library
 
         protected virtual string LanguageCode => "nl-NL";
 
-        internal static new BradarexApp Me => (BradarexApp)Current;
+        internal static BradarexApp Me => (BradarexApp)Current;
 
         internal bool IsUserLoggedIn { get; set; }
 
@@ -427,14 +427,14 @@ namespace CalroLio.Bradarex.Library
         {
             if (!viewModels.ContainsKey(page))
             {
-                viewModels.Add(page, (IViewModel)new TViewModel());
+                viewModels.Add(page, new TViewModel());
             }
             TViewModel viewModel = (TViewModel)viewModels[page];
             await viewModel.SetModel(model);
 
             if (!views.ContainsKey(page))
             {
-                views.Add(page, (IView)new TView());
+                views.Add(page, new TView());
             }
             TView view = (TView)views[page];
 

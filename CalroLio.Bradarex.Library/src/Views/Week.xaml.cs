@@ -64,7 +64,7 @@ namespace CalroLio.Bradarex.Library.Views
             // weekday, so all cells share the width equally.
             control.main.ColumnDefinitions = new ColumnDefinitionCollection();
 
-            for( int i = 0; i < (long)Library.Models.Calendar.NumberOfWeekdaysWithTest; i++ )
+            for( int i = 0; i < Library.Models.Calendar.NumberOfWeekdaysWithTest; i++ )
             {
                 control.main.ColumnDefinitions.Add( new ColumnDefinition { Width = GridLength.Star } );
             }
@@ -92,12 +92,12 @@ namespace CalroLio.Bradarex.Library.Views
                 if( BradarexApp.Me.AppSettings.CalendarOrderHasDaysDescending )
                 {
                     // Como é decrescente deve-se verificar qual é a posição reversa no array
-                    index = (int)Library.Models.Calendar.NumberOfWeekdaysWithTest - index - 1;
+                    index = Library.Models.Calendar.NumberOfWeekdaysWithTest - index - 1;
                 }
 
                 // A day whose weekday is absent from the list gets index -1 (or, when descending,
                 // the count itself), so this check drops it instead of placing it.
-                if( index >= 0 && index < (long)Library.Models.Calendar.NumberOfWeekdaysWithTest )
+                if( index >= 0 && index < Library.Models.Calendar.NumberOfWeekdaysWithTest )
                 {
                     control.main.Children.Add( dayView );
                     Grid.SetColumn( dayView, index );
