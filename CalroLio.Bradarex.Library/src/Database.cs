@@ -66,8 +66,7 @@ namespace CalroLio.Bradarex.Library
         {
             await Connect();
             // If no row has this key, the default of TModel is returned.
-            var result = await database.FindAsync<TModel>(primaryKey);
-            return result;
+            return await database.FindAsync<TModel>(primaryKey);
         }
 
 

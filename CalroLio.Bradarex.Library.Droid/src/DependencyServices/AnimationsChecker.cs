@@ -15,11 +15,9 @@ namespace CalroLio.Bradarex.Library.Droid.DependencyServices
             {
                 try
                 {
-                    ContentResolver contentResolver = Application.Context.ContentResolver;
-                    string animatorDurationScaleName = global::Android.Provider.Settings.Global.AnimatorDurationScale;
                     // Animations count as on unless the global animator duration scale is 0; the
                     // default is 1 when the setting is missing.
-                    return global::Android.Provider.Settings.Global.GetFloat(contentResolver, animatorDurationScaleName, 1f) > 0f;
+                    return global::Android.Provider.Settings.Global.GetFloat(Application.Context.ContentResolver, global::Android.Provider.Settings.Global.AnimatorDurationScale, 1f) > 0f;
                 }
                 catch
                 {

@@ -28,8 +28,7 @@ namespace CalroLio.Bradarex.Library.Droid.DependencyServices
 			string perm = global::Android.Manifest.Permission.PostNotifications;
 			if (currentActivity.CheckSelfPermission(perm) != global::Android.Content.PM.Permission.Granted)
 			{
-				string[] permissions = new string[] { perm };
-				currentActivity.RequestPermissions(permissions, 1); // 1 = Notifications
+				currentActivity.RequestPermissions(new string[] { perm }, 1); // 1 = Notifications
 			}
 		}
 	}

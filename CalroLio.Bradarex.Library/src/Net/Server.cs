@@ -163,8 +163,7 @@ namespace CalroLio.Bradarex.Library.Net
 
 			if (checkPermission)
 			{
-				var notificationSoundService = DependencyService.Get<IClearNotifications>();
-				notificationSoundService.CheckNotificationPermission();
+				DependencyService.Get<IClearNotifications>().CheckNotificationPermission();
 			}
 
 			return await this.Execute<TRequestType, MessageResponse, Models.Messages.Message>(request, token);
@@ -177,7 +176,7 @@ namespace CalroLio.Bradarex.Library.Net
 
 		internal async Task LogoutForNotifications(CancellationToken token = default)
 		{
-			var response = await SendNotificationRelatedRequest<LogoutForNotificationsRequest>(token, false, false);
+			await SendNotificationRelatedRequest<LogoutForNotificationsRequest>(token, false, false);
 		}
 
 		internal Task<MessageResponse> EnableOrDisableNotifications(bool newValue, CancellationToken token)
@@ -245,8 +244,7 @@ namespace CalroLio.Bradarex.Library.Net
 
 				try
 				{
-					var response = Response<TModel>.Parse<TResponse>(responseContent);
-					return response;
+					return Response<TModel>.Parse<TResponse>(responseContent);
 				}
 				catch (Exception)
 				{
@@ -274,8 +272,7 @@ namespace CalroLio.Bradarex.Library.Net
 
 		public static string HashPassword(string password)
 		{
-			var md5 = MD5.GetHashString(password + MD5_SALT);
-			return md5.ToLowerInvariant();
+			return MD5.GetHashString(password + MD5_SALT).ToLowerInvariant();
 		}
 
 		private async Task<Dictionary<string, string>> openBradarexWebsite_getAutoLoginAndVersionArguments(DateTime? date = null)

@@ -37,8 +37,7 @@ namespace CalroLio.Bradarex.Library.Themes
                 var key = mappings[property];
                 // A key missing from the dictionary yields a default pair, so the property is set
                 // to null.
-                var value = resources.FirstOrDefault(x => x.Key == key);
-                SetValue(property, value.Value);
+                SetValue(property, resources.FirstOrDefault(x => x.Key == key).Value);
             }
         }
         

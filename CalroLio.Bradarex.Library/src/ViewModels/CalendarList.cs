@@ -126,8 +126,7 @@ namespace CalroLio.Bradarex.Library.ViewModels
 
                 if (updateModel)
                 {
-                    var model = new Models.CalendarList();
-                    await SetModel(model);
+                    await SetModel(new Models.CalendarList());
                 }
                 else
                 {
@@ -146,8 +145,7 @@ namespace CalroLio.Bradarex.Library.ViewModels
 
             if ((throwCounter > 0) && !updateModel)
             {
-                var model = new Models.CalendarList();
-                await SetModel(model);
+                await SetModel(new Models.CalendarList());
             }
 
         }

@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using FFImageLoading.Transformations;
 using CalroLio.Bradarex.Library.Events;
 using CalroLio.Bradarex.Library.Models;
 using CalroLio.Bradarex.Library.Net.Responses;
@@ -30,9 +29,6 @@ namespace CalroLio.Bradarex.Library.ViewModels {
 			set {
 				isSelected = value;
 				NotifyPropertyChanged(nameof(IsSelected));
-
-				TintTransformation t = new TintTransformation();
-				
 			}
 		}
 

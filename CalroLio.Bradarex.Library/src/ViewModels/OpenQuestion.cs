@@ -79,9 +79,7 @@ namespace CalroLio.Bradarex.Library.ViewModels
             // taps.
             if (data.StartsWith(OPEN_QUESTION))
             {
-                // The name says "WithPrefix" but the prefix has already been removed here.
-                string newAnswerWithPrefix = data.Remove(0, OPEN_QUESTION.Length);
-                answerChanged(newAnswerWithPrefix);
+                answerChanged(data.Remove(0, OPEN_QUESTION.Length));
             }
             else
             {

@@ -8,14 +8,12 @@ namespace CalroLio.Bradarex.Library.Net.Responses
 	{
 		protected override Banner Parse(XElement xml)
 		{
-			var banner = new Banner
+			return new Banner
 			{
 				Url = xml.GetAttributeValue<string>(BradarexXml.Url).Base64Decode(),
 				Image = xml.GetAttributeValue<string>(BradarexXml.Image).Base64Decode(),
 				Content = xml.GetAttributeValue<string>(BradarexXml.ImageRaw)
 			};
-
-			return banner;
 		}
 	}
 }

@@ -8,8 +8,7 @@ namespace CalroLio.Bradarex.Library.Net.Responses
 	{
 		protected override Form Parse(XElement xml)
 		{
-			var form = Serialization.Deserialize<Form>(xml.ToString());
-			return form;
+			return Serialization.Deserialize<Form>(xml.ToString());
 		}
 	}
 }

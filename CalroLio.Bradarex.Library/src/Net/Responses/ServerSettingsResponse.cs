@@ -16,25 +16,21 @@ namespace CalroLio.Bradarex.Library.Net.Responses
 			{
 				if (el.Name == BradarexXml.Level)
 				{
-					var level = new LevelDescription()
+					levels.Add(new LevelDescription()
 					{
 						Number = el.GetAttributeValue<int>(BradarexXml.LevelID),
 						ShortName = el.GetAttributeValue<string>(BradarexXml.LevelName_Short),
 						MediumName = el.GetAttributeValue<string>(BradarexXml.LevelName_Medium),
 						LongName = el.GetAttributeValue<string>(BradarexXml.LevelName_Long)
-					};
-
-					levels.Add(level);
+					});
 				}
 			}
 
-			var serverSettings = new ServerSettings()
+			return new ServerSettings()
 			{
 				Levels = levels,
 				HasGroups = hasGroups
 			};
-
-			return serverSettings;
 		}
 	}
 }
