@@ -47,10 +47,10 @@ namespace CalroLio.Bradarex.Library.Resources
 
 		public Calendar.CalendarOrder CalendarOrder
 		{
-			// Stored as an int. An absent key gives 3 cast to CalendarOrder. An int that matches
+			// Stored as an int. An absent key gives WeeksDescending_DaysDescending. An int that matches
 			// no member still casts without error and gives an undefined enum value, which then
 			// counts as neither days-descending nor weeks-descending below.
-			get { return (Calendar.CalendarOrder)me.GetValueOrDefault("CalendarOrder", 3); }
+			get { return (Calendar.CalendarOrder)me.GetValueOrDefault("CalendarOrder", (int)Calendar.CalendarOrder.WeeksDescending_DaysDescending); }
 			set { me.AddOrUpdateValue("CalendarOrder", (int)value); }
 		}
 

@@ -48,7 +48,7 @@ namespace CalroLio.Bradarex.Library.ViewModels
         {
             get
             {
-                if (Device.RuntimePlatform == "iOS")
+                if (Device.RuntimePlatform == Device.iOS)
                 {
                     if (Model != null)
                         return $"icon_level{Model.Level}.png";

@@ -40,7 +40,7 @@ namespace CalroLio.Bradarex.Library.ViewModels
             // The exception argument is null, so no extra exception handling is passed to Execute
             // here.
             await Execute(
-                method: () => BradarexApp.Me.Server.OpenBradarexWebsite(34),
+                method: () => BradarexApp.Me.Server.OpenBradarexWebsite(Net.Server.WebsitePages.Contact),
                 onException: null);
         }
     }

@@ -199,7 +199,7 @@ namespace CalroLio.Bradarex.Library.ViewModels {
 		}
 
 		private async Task forgotPassword() {
-			await Execute(() => BradarexApp.Me.Server.OpenBradarexWebsite(BradarexWebsiteForm.ForgotPassword));
+			await Execute(() => BradarexApp.Me.Server.OpenBradarexWebsite(Net.Server.WebsitePages.ForgotPassword));
 		}
 
 		private async Task register() {

@@ -177,9 +177,9 @@ namespace CalroLio.Bradarex.Library.ViewModels {
 				} else if (menuItem.Title == Strings.menu_feedback) {
 					await BradarexApp.Me.ShowContactPage();
 				} else if (menuItem.Title == Strings.menu_score) {
-					await BradarexApp.Me.Server.OpenBradarexWebsite(BradarexWebsiteForm.Score);
+					await BradarexApp.Me.Server.OpenBradarexWebsite(Net.Server.WebsitePages.Score);
 				} else if (menuItem.Title == Strings.menu_groups) {
-					await BradarexApp.Me.Server.OpenBradarexWebsite(BradarexWebsiteForm.Groups);
+					await BradarexApp.Me.Server.OpenBradarexWebsite(Net.Server.WebsitePages.Groups);
 				} else if (menuItem.Title == Strings.menu_logout) {
 					await BradarexApp.Me.Logout();
 				}

@@ -96,7 +96,7 @@ namespace CalroLio.Bradarex.Library.ViewModels
             {
                 Title = Resources.Strings.share_title,
                 Text = string.Format(Resources.Strings.share_text, Model.CorrectCount, questionWord, BradarexApp.Me.Title),
-                Uri = string.Format("{0}{1}{2}", BradarexApp.Me.Server.Host, "/website/share.php?nr=", Model.CorrectCount)
+                Uri = string.Format("{0}{1}{2}", BradarexApp.Me.Server.Host, Net.Server.WebsitePages.Share, Model.CorrectCount)
             };
 
             await Share.RequestAsync(request);
@@ -111,7 +111,7 @@ namespace CalroLio.Bradarex.Library.ViewModels
         private async Task viewScoreProgression()
         {
             // Analytics is tracked after Execute returns.
-            await Execute(() => BradarexApp.Me.Server.OpenBradarexWebsite(Bradarex.Library.Models.WebSettingId.Chart, Model.Date), null);
+            await Execute(() => BradarexApp.Me.Server.OpenBradarexWebsite(Net.Server.WebsitePages.Score, Model.Date), null);
 
             try
             {

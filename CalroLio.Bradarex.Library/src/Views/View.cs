@@ -73,7 +73,7 @@ namespace CalroLio.Bradarex.Library.Views
             // the slide from below, opaque again.
             if( Banner.IsVisible )
             {
-                await Banner.FadeToOptionally( 0, 500 );
+                await Banner.FadeToOptionally( 0, Banner.ANIMATION_DURATION );
                 Banner.IsVisible = false;
                 Banner.Opacity = 1;
             }
@@ -82,7 +82,7 @@ namespace CalroLio.Bradarex.Library.Views
             // place reads as rising into view.
             await Banner.TranslateToOptionally( 0, Banner.HeightRequest, 0 );
             Banner.IsVisible = true;
-            await Banner.TranslateToOptionally( 0, 0, 500, Easing.SinIn );
+            await Banner.TranslateToOptionally( 0, 0, Banner.ANIMATION_DURATION, Easing.SinIn );
         }
 
         public IViewModel ViewModel
