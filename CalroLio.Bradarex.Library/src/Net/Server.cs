@@ -288,7 +288,7 @@ namespace CalroLio.Bradarex.Library.Net
 			if (user != null)
 			{
 				var dateStr = string.Empty;
-				if (date.HasValue && date.HasValue)
+				if (date.HasValue)
 				{
 					dateStr = date.Value.ToString(DATE_FORMAT);
 					parameters.Add(Params.Date, dateStr);

@@ -1,4 +1,4 @@
 namespace CalroLio.Bradarex.Library.Security
 {
-    // Nothing here yet: Views/Login.xaml.cs imports this namespace.
+    // Empty: Views/Login.xaml.cs imports this namespace.
 }

@@ -1,4 +1,4 @@
 namespace CalroLio.Bradarex.Library.Tools
 {
-    // Nothing here yet: Views/Forms/Form.xaml.cs imports this namespace.
+    // Empty: Views/Forms/Form.xaml.cs imports this namespace.
 }

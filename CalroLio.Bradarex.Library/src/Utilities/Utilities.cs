@@ -1,4 +1,4 @@
 namespace CalroLio.Bradarex.Library.Utilities
 {
-    // Nothing here yet: ViewModels/Forms/ListField.cs imports this namespace.
+    // Empty: ViewModels/Forms/ListField.cs imports this namespace.
 }

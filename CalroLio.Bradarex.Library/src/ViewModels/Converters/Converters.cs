@@ -1,4 +1,4 @@
 namespace CalroLio.Bradarex.Library.ViewModels.Converters
 {
-    // Nothing here yet: ViewModels/Forms/ListField.cs and StringField.cs imports this namespace.
+    // Empty: ViewModels/Forms/ListField.cs and StringField.cs import this namespace.
 }

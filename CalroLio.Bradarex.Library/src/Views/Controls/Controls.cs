@@ -1,4 +1,4 @@
 namespace CalroLio.Bradarex.Library.Views.Controls
 {
-    // Nothing here yet: ViewModels/Forms/CheckboxField.cs imports this namespace.
+    // Empty: ViewModels/Forms/CheckboxField.cs imports this namespace.
 }
